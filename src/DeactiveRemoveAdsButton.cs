@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class DeactiveRemoveAdsButton : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        // Subscribing before the check keeps a later removal event from being missed.
+        IxroRo.OnRemoveAds += OnAdsRemoved;
+        // Covers ads already removed before this object started.
+        if(IxroRo.isAdsRemovedVal != 0) {
+            OnAdsRemoved();
+        }
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	}
+
+    public void OnAdsRemoved()
+    {
+        Debug.Log("Removed ADS  buttons deactived");
+        gameObject.transform.gameObject.SetActive(false);
+    }
+
+    private void OnDestroy()
+    {
+        // Unsubscribes so the static event does not call a destroyed object.
+        IxroRo.OnRemoveAds -= OnAdsRemoved;
+    }
+}

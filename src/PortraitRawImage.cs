@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no Start or Update behaviour of its own.
+/// </summary>
+public class PortraitRawImage : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,102 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays game sounds through one shared instance, set in Awake.
+/// </summary>
+public class SoundManger : MonoBehaviour
+{
+	private void Awake()
+	{
+		SoundManger.instance = this;
+	}
+
+	private void Update()
+	{
+	}
+
+	public void EngineSound()
+	{
+		// Every play and stop here is skipped when sound is off, except PauseEngineSound.
+		if (SoundSetting.isSoundOn)
+		{
+			this.engineSound.Play();
+		}
+	}
+
+	public void GameOverSound()
+	{
+		if (SoundSetting.isSoundOn)
+		{
+			this.crackSound.Play();
+			this.crowdSound.Play();
+			this.hitSound.Play();
+			this.engineSound.Stop();
+		}
+	}
+
+	public void CoinSound()
+	{
+		if (SoundSetting.isSoundOn)
+		{
+			this.coinSound.Play();
+		}
+	}
+
+	public void StarSound()
+	{
+		if (SoundSetting.isSoundOn)
+		{
+			this.starsSound.Play();
+			// Collecting a star also cuts the engine.
+			this.engineSound.Stop();
+		}
+	}
+
+	public void StopEngineSound()
+	{
+		if (SoundSetting.isSoundOn)
+		{
+			this.engineSound.Stop();
+		}
+	}
+
+	public void PlayCheckPointSound()
+	{
+		if (SoundSetting.isSoundOn)
+		{
+			this.checkPointSound.Play();
+		}
+	}
+
+	public void PlayTireLandSound()
+	{
+		if (SoundSetting.isSoundOn)
+		{
+			this.tireLandSound.Play();
+		}
+	}
+
+	public void PauseEngineSound()
+	{
+		// Not gated by the sound setting, so the engine pauses even when sound is off.
+		this.engineSound.Pause();
+	}
+
+	public static SoundManger instance;
+
+	public AudioSource engineSound;
+
+	public AudioSource crackSound;
+
+	public AudioSource crowdSound;
+
+	public AudioSource hitSound;
+
+	public AudioSource coinSound;
+
+	public AudioSource starsSound;
+
+	public AudioSource checkPointSound;
+
+	public AudioSource tireLandSound;
+}
