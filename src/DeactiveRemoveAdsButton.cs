@@ -5,9 +5,9 @@ public class DeactiveRemoveAdsButton : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Subscribing before the check keeps a later removal event from being missed.
-        IxroRo.OnRemoveAds += OnAdsRemoved;
+        JCBridge.OnRemoveAds += OnAdsRemoved;
         // Covers ads already removed before this object started.
-        if(IxroRo.isAdsRemovedVal != 0) {
+        if(JCBridge.isAdsRemovedVal != 0) {
             OnAdsRemoved();
         }
     }
@@ -25,6 +25,6 @@ public class DeactiveRemoveAdsButton : MonoBehaviour {
     private void OnDestroy()
     {
         // Unsubscribes so the static event does not call a destroyed object.
-        IxroRo.OnRemoveAds -= OnAdsRemoved;
+        JCBridge.OnRemoveAds -= OnAdsRemoved;
     }
 }

@@ -238,6 +238,7 @@ public class GamePlayUIManager: MonoBehaviour{
 			RecordingManager.instance.OnPlayerReplayStarted += On_PlayerReplay_Started;
 		}
 		LoadingBar.OnLoadingCompleted += On_Loading_Completed;
+		GoogleMobileAdsHandler.OnInterstatialAdClosed += OnInterstitialClosedEvent;
 		DoorsSetActive(false);
 		resumeText.enabled = false;
 		pauseMenuPosition = pauseMenu.position;
@@ -836,6 +837,7 @@ public class GamePlayUIManager: MonoBehaviour{
 			RecordingManager.instance.OnPlayerReplayStarted -= On_PlayerReplay_Started;
 		}
 		LoadingBar.OnLoadingCompleted -= On_Loading_Completed;
+		GoogleMobileAdsHandler.OnInterstatialAdClosed -= OnInterstitialClosedEvent;
 	}
 	
 }

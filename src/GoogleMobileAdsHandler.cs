@@ -213,6 +213,8 @@ public class GoogleMobileAdsHandler : MonoBehaviour
 
     public void HandleOnAdOpened(object sender, System.EventArgs args)
     {
+        if (PauseGameOnAds.instance != null && GamePlayUIManager.instance != null)
+            PauseGameOnAds.instance.OnAdLaunched();
     }
 
     /// <summary>

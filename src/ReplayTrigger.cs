@@ -34,6 +34,8 @@ using UnityEngine;
 
 		void Start () {
 			parentName = transform.parent.name;
+			transparentMaterial = GetComponent<Renderer>().material;
+			duration = 0.5f;
 			playerCarMaterials = new Material[RecordingManager.instance.targets.Length];
 			oppMaterials = new Material[RecordingManager.instance.targets.Length];
 		}
