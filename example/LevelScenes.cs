@@ -4,7 +4,6 @@
 // the bike's body rides at y 0, the ground's top is at y -1, with a gap to flip over at x 100..130.
 // UI positions are screen pixels on 1024x768, origin bottom-left. Art is blank, made with names.
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -81,6 +80,7 @@ public static class LevelScenes
 		var canvas = Ui.Canvas("GameCanvas");
 		canvas.AddComponent<AkcanvasScaler>().referenceResolution = new Vector2(1024, 768);
 		var ui = Ui.Rect("GamePlayUIManager", canvas, 512, 384).AddComponent<GamePlayUIManager>();
+		ProgressBars(canvas); // outside the in-race interface, which is hidden before it wakes
 		ui.MIN_SCORE_PER_LEVEL = Fill(Levels, 100);
 		ui.COINS_PER_LEVEL = Fill(Levels, Coins);
 		ui.BEATTIME_PER_LEVEL = new float[Levels];
@@ -95,7 +95,6 @@ public static class LevelScenes
 		ui.levelText = Ui.Label("LevelText", hud, 512, 740, "Level " + level);
 		ui.coinText = Ui.Label("CoinText", hud, 820, 740, "0/" + Coins);
 		Ui.Button("Pause", hud, 960, 740, () => handler.PauseTheGame());
-		ProgressBars(hud);
 		ui.gear = Ui.Rect("Gear", hud, 512, 60, 60, 60).GetComponent<RectTransform>();
 		var pedals = Ui.Rect("PedalButtons", hud, 512, 90, 1024, 120);
 		ui.accelButtonsForTilt = pedals.transform;
@@ -106,7 +105,7 @@ public static class LevelScenes
 		Ui.Button("Left", lean, 290, 90, Nothing, () => ui.SetLeft(true), () => ui.SetLeft(false), 1);
 		Ui.Button("Right", lean, 734, 90, Nothing, () => ui.SetRight(true), () => ui.SetRight(false), 1);
 		// The rider's name label follows the bike on screen.
-		var nameTag = Ui.Label("PlayerName", hud, 512, 300, "You");
+		var nameTag = Ui.Label("PlayerName", hud, 512, 300, "Rider");
 		var tracker = nameTag.gameObject.AddComponent<TrackObject>();
 		tracker.target = follower;
 		tracker.mCamera = camera;
@@ -159,7 +158,7 @@ public static class LevelScenes
 
 		handler.loadingImage = Ui.Picture("LoadingImage", canvas, 512, 384, 1024, 768);
 		Ui.Label("LoadingImageText", handler.loadingImage.gameObject, 512, 384, "Loading...");
-		PromoSlot(canvas);
+		MenuScenes.PromoSlot(canvas, 512, 600, 300, 80); // the banner spot, as in the menu scenes
 	}
 
 	// Along the track: ground with a gap, coins, checkpoints with the fuel stand, one of each
@@ -322,13 +321,13 @@ public static class LevelScenes
 
 	// The player's and the rivals' progress bars. The indicators start at the bar's left end and
 	// share one row, so their labels read in race order left to right.
-	static void ProgressBars(GameObject hud)
+	static void ProgressBars(GameObject canvas)
 	{
-		var track = Ui.Rect("TrackBar", hud, 512, 680, 600, 10).AddComponent<TrackTarget>();
+		var track = Ui.Rect("TrackBar", canvas, 512, 680, 600, 10).AddComponent<TrackTarget>();
 		track.playerPathLength = track.GetComponent<RectTransform>();
-		track.opponentPathLength = Ui.Rect("OpponentBar", hud, 512, 680, 600, 10).GetComponent<RectTransform>();
+		track.opponentPathLength = Ui.Rect("OpponentBar", canvas, 512, 680, 600, 10).GetComponent<RectTransform>();
 		track.opponentTrackerImage = track.opponentPathLength.gameObject.AddComponent<RawImage>();
-		var start = Ui.Rect("TrackStart", hud, 222, 680, 20, 20);
+		var start = Ui.Rect("TrackStart", canvas, 222, 680, 20, 20);
 		track.playerPathIndicator = Indicator(start, "PlayerIndicator", "You");
 		track.opponentPathIndicator = new RectTransform[3];
 		for (int i = 0; i < 3; i++)
@@ -445,13 +444,6 @@ public static class LevelScenes
 		ui.nextLevelButtons[1] = next.transform;
 	}
 
-	// The promo banner slot: the same slot and promo canvas prefab the menu scenes use.
-	static void PromoSlot(GameObject canvas)
-	{
-		typeof(MenuScenes).GetMethod("PromoSlot", BindingFlags.NonPublic | BindingFlags.Static)
-			.Invoke(null, new object[] { canvas, 512f, 600f, 300f, 80f });
-	}
-
 	// ---- prefabs ----
 
 	// One bike prefab per bike model of the shop. The root stays where it spawns; the body (a
@@ -489,6 +481,24 @@ public static class LevelScenes
 				var rider = Ui.Obj("Rider", body, 0, 0.8f);
 				Anim(rider, "STANDING", "RIDING", "LEFT", "RIGHT");
 				rider.AddComponent<AnimationHandling>().leftRightAnimation = true;
+				// IK and ragdoll pins: hands on the bar, feet on the pegs, hips on the seat.
+				var seat = Ui.Obj("Seat", body, 0, 0.5f).transform;
+				var bar = Ui.Obj("HandleBar", body, 0.6f, 1).transform;
+				var pegs = Ui.Obj("FootPegs", body, 0, -0.2f).transform;
+				var ik = rider.AddComponent<AnimatorTest>();
+				ik.thisAnimator = rider.AddComponent<Animator>();
+				ik.hipsPos = seat;
+				ik.rightHandPos = ik.leftHandPos = bar;
+				ik.rightFootPos = ik.leftFootPos = pegs;
+				var rag = rider.AddComponent<RagdollTest>();
+				rag.hips = Ui.Obj("Hips", rider, 0, 0.5f).transform;
+				rag.rightHand = Ui.Obj("RightHand", rider, 0.6f, 1).transform;
+				rag.leftHand = Ui.Obj("LeftHand", rider, 0.6f, 1).transform;
+				rag.rightFoot = Ui.Obj("RightFoot", rider, 0, -0.2f).transform;
+				rag.leftFoot = Ui.Obj("LeftFoot", rider, 0, -0.2f).transform;
+				rag.hipsPos = seat;
+				rag.rightHandPos = rag.leftHandPos = bar;
+				rag.rightFootPos = rag.leftFootPos = pegs;
 
 				var trigger = Ui.Obj("body trigger", body, 0, 1.2f);
 				trigger.tag = "Player";

@@ -16,7 +16,7 @@ public static class MenuScenes
 	public static void FirstScene()
 	{
 		MainCamera();
-		var sound = Ui.Obj("Sound");
+		var sound = Ui.Obj("Music");
 		var ps = sound.AddComponent<PlaySound>();
 		ps.bgMusic = Ui.Clip("bgMusic");
 		ps.swipeSound = Ui.Clip("swipe");
@@ -52,7 +52,7 @@ public static class MenuScenes
 		// object so its UiSlider wakes (and loads the saved sensitivity) before the group is hidden.
 		SoundSetting settings = null;
 		var group = Ui.Rect("SoundsGroup", canvas, 512, 384, 600, 400);
-		var toggle = Ui.ImageButton("Sound", group, 512, 470, () => settings.setSound());
+		var toggle = Ui.ImageButton("SoundOnOff", group, 512, 470, () => settings.setSound());
 		var onText = Ui.Label("SoundText", toggle, 512, 470, "ON");
 		Ui.Label("SensitivityLabel", group, 512, 400, "Sensitivity");
 		Ui.Slider("Sensitivity", group, 512, 360, 0.5f).gameObject.AddComponent<UiSlider>();
@@ -135,12 +135,14 @@ public static class MenuScenes
 		Ui.Label("CoinsLabel", canvas, 800, 720, "Coins");
 		bs.txt_totalCoins = Ui.Label("TotalCoins", canvas, 920, 720, "0");
 
-		var bikes = Ui.Rect("Bikes", canvas, 512, 440, 400, 200);
+		// The bike models stand in the world in front of the camera; a slide of 60 units takes one out of view.
+		var bikes = Ui.Obj("Bikes", null, 0, 0.8f);
 		bs.bikeModels = new Transform[BikeCount];
 		for (int i = 0; i < BikeCount; i++)
 		{
-			var model = Ui.Picture("BikeModel" + (i + 1), bikes, 512, 440, 400, 200);
-			Ui.Label("BikeName" + (i + 1), model.gameObject, 512, 440, "Bike " + (i + 1));
+			var model = Ui.Obj("BikeModel" + (i + 1), bikes, 0, 0.8f);
+			model.AddComponent<MeshRenderer>().material = Ui.Mat("Bike" + (i + 1));
+			model.AddComponent<Text>().text = "Bike " + (i + 1); // its name plate
 			bs.bikeModels[i] = model.transform;
 		}
 		bs.leftButton = Ui.Button("BikeLeft", canvas, 150, 440, bs.leftButtonClicked).GetComponent<RawImage>();
@@ -261,6 +263,7 @@ public static class MenuScenes
 	static void MainCamera()
 	{
 		var cam = Ui.Obj("Main Camera");
+		cam.transform.position = new Vector3(0, 0, -10);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 	}

@@ -20,8 +20,6 @@ public static class GhostReplayHandler {
 		for (int i = 0; i < _container.replayCollection.Count; i++) {
 			GhostReplayStruct ghost = _container.replayCollection[i];
 			ghost.ghostObject = new GameObject (_container.name + "_ghost" + i);
-			// Not "Untagged": BodyTrigger takes an untagged touch for a crash. GhostTool tags the body later.
-			ghost.ghostObject.tag = "ignore";
 			ghost.ghostObject.AddComponent<MeshRenderer> ();
 			ghost.ghostObject.AddComponent<BoxCollider> ().isTrigger = true;
 			ghost.ghostObject.AddComponent<Rigidbody> ().isKinematic = true;

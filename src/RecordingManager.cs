@@ -188,7 +188,6 @@ public class RecordingManager : MonoBehaviour {
 
 	void LoadFile(string _name)
 	{
-		if(instance != this) { StreamFileReader.OnCompletedFileStream -= LoadFile; return; }
 		print("_name " + _name);
 		// The file name decides which slot receives the loaded id. Any name that is not a rival
 		// file is treated as the player's run.

@@ -154,7 +154,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             foreach (GameObject go in Engine.Tree(this))
-                if (includeInactive || go.activeInHierarchy)
+                if (includeInactive || go == this || go.activeInHierarchy)
                 {
                     T t = go.GetComponent<T>();
                     if (t != null) return t;
@@ -724,12 +724,9 @@ namespace UnityEngine
         // ---- reset ----
         internal static void Clear()
         {
-            foreach (GameObject go in objects)
-                if (!go.isAsset)
-                {
-                    go.destroyed = true;
-                    foreach (Component c in go.components) c.destroyed = true;
-                }
+            // As at quitting: every object in play gets OnDisable and OnDestroy.
+            foreach (GameObject go in objects.ToArray())
+                if (!go.isAsset && go.transform.parent == null) DestroyNow(go);
             objects.RemoveAll(o => o.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
             coroutines.Clear();
