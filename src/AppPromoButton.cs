@@ -33,7 +33,7 @@ public class AppPromoButton : MonoBehaviour
     string savePath;
 
     bool isAdEnabled;
-    private string savedURLPlayerPref;
+    private string savedURLPlayerPref = "savedURLPlayerPref";
     public bool isPortrait = false;
 
     private Transform currentTransform;

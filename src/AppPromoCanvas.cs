@@ -81,7 +81,7 @@ public class AppPromoCanvas : MonoBehaviour
             }
             AppPromoTransform.instance.StopMyCoroutine();
            
-            StartCoroutine(AppPromoTransform.instance.changeAD(AppPromoTransform.ShowAdNumber, 0));
+            AppPromoTransform.instance.StartCoroutine(AppPromoTransform.instance.changeAD(AppPromoTransform.ShowAdNumber, 0));
         }
     }
     /// <summary>

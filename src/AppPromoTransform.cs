@@ -104,7 +104,7 @@ public class AppPromoTransform : MonoBehaviour
                 i++;
                 }
             }
-			else if(appPromoFramesStatic[ShowAdNumber].gameObject.GetComponentInChildren<AppPromoButton>().RimageLandScape.texture!=null || appPromoFramesStatic[ShowAdNumber].gameObject.GetComponentInChildren<AppPromoButton>().RimagePortrait.texture!=null)
+			else if(appPromoFramesStatic[ShowAdNumber].gameObject.GetComponentInChildren<AppPromoButton>(true).RimageLandScape.texture!=null || appPromoFramesStatic[ShowAdNumber].gameObject.GetComponentInChildren<AppPromoButton>(true).RimagePortrait.texture!=null)
             {
                 {
 

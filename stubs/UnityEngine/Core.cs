@@ -454,10 +454,15 @@ namespace UnityEngine
             EndOfFrame();
         }
 
-        internal static void EndOfFrame()
+        static void DestroyDue()
         {
             foreach (var (obj, due) in toDestroy.ToArray())
                 if (due <= time + 1e-6) { toDestroy.Remove((obj, due)); DestroyNow(obj); }
+        }
+
+        internal static void EndOfFrame()
+        {
+            DestroyDue();
             objects.RemoveAll(o => o.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
             coroutines.RemoveAll(c => c.done);
@@ -485,6 +490,7 @@ namespace UnityEngine
             catch (Exception e) { LogException(e); }
             finally { deferDepth--; }
             AwakePass();
+            DestroyDue(); // what the new scene's Awake destroyed goes at the end of the loading frame, before any Start
         }
 
         // ---- destruction ----

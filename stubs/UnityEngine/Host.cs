@@ -136,7 +136,7 @@ namespace UnityEngine
         {
             go = Find(name);
             point = default;
-            if (go == null || !go.activeInHierarchy || !ScreenPoint(go, out point) || !OnScreen(point))
+            if (go == null || !go.activeInHierarchy || !ScreenPoint(go, out point) || !OnScreen(point) || !TakesTouch(go))
             {
                 Out.WriteLine(command + ": " + name + " is not on screen");
                 return false;
@@ -175,7 +175,7 @@ namespace UnityEngine
         public static void Swipe(float dx)
         {
             const int moves = 6;
-            var p = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            var p = new Vector2((Screen.width - dx) / 2f, Screen.height / 2f); // centred on the screen
             TouchAt(p, TouchPhase.Began, Vector2.zero);
             Step();
             for (int i = 0; i < moves; i++)
@@ -244,6 +244,9 @@ namespace UnityEngine
             return true;
         }
 
+        // A button whose own image is switched off takes no touch, as in Unity.
+        static bool TakesTouch(GameObject go) => go.GetComponents<UnityEngine.UI.Graphic>().All(g => g.enabled || g is UnityEngine.UI.Text);
+
         static bool OnScreen(Vector2 p) => p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height;
 
         public static string Show()
@@ -258,7 +261,7 @@ namespace UnityEngine
                     if (t.enabled && !string.IsNullOrEmpty(t.text))
                         lines.Add((p.y, p.x, "\"" + t.text.Replace("\r", "").Replace("\n", " ") + "\""));
                 Slider slider = go.GetComponent<Slider>();
-                if (wiring.ContainsKey(go) || slider != null)
+                if ((wiring.ContainsKey(go) || slider != null) && TakesTouch(go))
                     lines.Add((p.y, p.x, "[" + go.name + "]" + (slider != null ? " " + slider.value.ToString("0.###", CultureInfo.InvariantCulture) : "")));
             }
             var sb = new StringBuilder("scene " + Application.loadedLevelName);
