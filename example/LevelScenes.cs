@@ -60,9 +60,7 @@ public static class LevelScenes
 		var rec = Ui.Obj("RecordingManager").AddComponent<RecordingManager>();
 		rec.targets = new[] { ghostable };
 		rec.showOpponentReplay = true;
-		var ghostTool = Ui.Obj("GhostTool");
-		Ui.Obj("GhostParent", ghostTool); // GhostTool needs child 0
-		ghostTool.AddComponent<GhostTool>();
+		GhostToolObject();
 		Ui.Obj("StreamFileReader").AddComponent<StreamFileReader>();
 		ReplayComponentsObject();
 
@@ -159,10 +157,50 @@ public static class LevelScenes
 		handler.loadingImage = Ui.Picture("LoadingImage", canvas, 512, 384, 1024, 768);
 		Ui.Label("LoadingImageText", handler.loadingImage.gameObject, 512, 384, "Loading...");
 		MenuScenes.PromoSlot(canvas, 512, 600, 300, 80); // the banner spot, as in the menu scenes
+
+		// Developer tool, off as shipped: `set Tools.active true` switches it on.
+		var tools = Ui.Obj("Tools");
+		tools.SetActive(false);
+		tools.AddComponent<CoinsInstantiate>().coinPrefab = Host.Asset(() => Coin("Coin", 0)).transform;
+	}
+
+	static void GhostToolObject()
+	{
+		var ghostTool = Ui.Obj("GhostTool");
+		Ui.Obj("GhostParent", ghostTool); // GhostTool needs child 0
+		ghostTool.AddComponent<GhostTool>();
+	}
+
+	// The recording test bench (no race): a block to turn with the arrow keys and record, and the
+	// rivals' finish-order table for every level.
+	public static void ToolScene()
+	{
+		GhostToolObject();
+		var block = Ui.Obj("Block");
+		block.AddComponent<Rigidbody>();
+		block.AddComponent<BoxCollider>();
+		var ghostable = block.AddComponent<Ghostable>();
+		ghostable.bones = new Ghostable[0];
+		var test = Ui.Obj("RecordingTest").AddComponent<RecordingTest>();
+		test.targets = new[] { ghostable };
+		test.target = block.transform;
+		Ui.Obj("OpponentsFinishedTime").AddComponent<OpponentsFinishedTime>().opponentsFinishedTime = new float[Levels * 3];
 	}
 
 	// Along the track: ground with a gap, coins, checkpoints with the fuel stand, one of each
 	// level piece, the finish line.
+	static GameObject Coin(string name, float x)
+	{
+		var coin = Ui.Obj(name, null, x, 1.2f);
+		coin.tag = "Coin";
+		var c = coin.AddComponent<CapsuleCollider>();
+		c.isTrigger = true;
+		c.radius = 0.5f;
+		c.height = 1;
+		coin.AddComponent<MeshRenderer>().material = Ui.Mat("Coin");
+		return coin;
+	}
+
 	static void Track(Camera camera)
 	{
 		Box("Ground1", -20, 100, -1.5f, 1, "World", false);
@@ -171,13 +209,7 @@ public static class LevelScenes
 		for (int i = 0; i < Coins; i++)
 		{
 			float x = i < 3 ? 15 + 15 * i : 140 + 15 * (i - 3);
-			var coin = Ui.Obj("Coin" + (i + 1), null, x, 1.2f);
-			coin.tag = "Coin";
-			var c = coin.AddComponent<CapsuleCollider>();
-			c.isTrigger = true;
-			c.radius = 0.5f;
-			c.height = 1;
-			coin.AddComponent<MeshRenderer>().material = Ui.Mat("Coin");
+			Coin("Coin" + (i + 1), x);
 		}
 
 		var fuel = Ui.Obj("FuelStand", null, 53, 0);

@@ -10,7 +10,7 @@ public static class Scenes
 {
 	static bool registered;
 
-	// Build order: 0 FirstScene, 1 AreaScene, 2 BikeSelection, 3 HelpScene, 4.. level1..level60.
+	// Build order: 0 FirstScene, 1 AreaScene, 2 BikeSelection, 3 HelpScene, 4.. level1..level60, RecordingTest.
 	// (The scripts load scenes by name, except ChangeScene's LoadLevel(0) and reloads of loadedLevel.)
 	public static void RegisterAll()
 	{
@@ -25,6 +25,7 @@ public static class Scenes
 			int level = i;
 			Host.RegisterScene("level" + level, () => LevelScenes.Build(level));
 		}
+		Host.RegisterScene("RecordingTest", LevelScenes.ToolScene);
 	}
 
 	// The data folders as the game sees them (the engine stand-in already holds the project's
@@ -39,7 +40,8 @@ public static class Program
 {
 	const string Usage = "commands: tap NAME | press NAME | release NAME | swipe DX | key K | tilt X | set NAME VALUE | wait SECONDS | show";
 
-	public static void Main()
+	// An argument names the scene to open after FirstScene (e.g. RecordingTest, the tool bench).
+	public static void Main(string[] args)
 	{
 		// Saved progress (PlayerPrefs) lives in $GAME_DATA, or ./data under the current directory.
 		string data = Environment.GetEnvironmentVariable("GAME_DATA");
@@ -48,6 +50,7 @@ public static class Program
 		Scenes.Reset(data);
 		PromoServer.PointGameAt();
 		Host.Start();
+		if (args.Length > 0) { Application.LoadLevel(args[0]); Host.Step(); }
 
 		string line;
 		while ((line = Console.ReadLine()) != null)

@@ -361,7 +361,7 @@ namespace UnityEngine
 
         internal static void LogException(Exception e)
         {
-            Host.Out.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message);
+            Host.Out.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + (Environment.GetEnvironmentVariable("GAME_TRACE") != null ? "\n" + e.StackTrace : ""));
             Host.Errors.Add(e.ToString());
         }
 

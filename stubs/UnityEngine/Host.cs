@@ -196,12 +196,13 @@ namespace UnityEngine
 
         public static void Tilt(float x) => Input.accel = new Vector3(x, Input.accel.y, Input.accel.z);
 
-        // A Slider's value, or an inspector field (or property) given as "Object.Component.field".
+        // A Slider's value, an object's active box ("Object.active"), or an inspector field (or property) given as "Object.Component.field".
         public static void Set(string name, string value)
         {
             Slider slider = Find(name)?.GetComponent<Slider>();
             if (slider != null) { slider.value = float.Parse(value, CultureInfo.InvariantCulture); return; }
             string[] parts = name.Split('.');
+            if (parts.Length == 2 && parts[1] == "active" && Find(parts[0]) is GameObject obj) { obj.SetActive(bool.Parse(value)); return; }
             if (parts.Length >= 3)
             {
                 GameObject go = Find(string.Join(".", parts.Take(parts.Length - 2)));
