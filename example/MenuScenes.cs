@@ -225,9 +225,11 @@ public static class MenuScenes
 					b.RimagePortraitBackground = Ui.Picture("PromoPortraitBackground" + i, go, 512, 160, 240, 120);
 					b.RimageLandScapeBackground = Ui.Picture("PromoLandscapeBackground" + i, go, 512, 160, 330, 90);
 					b.RimagePortrait = Ui.Picture("PromoPortraitImage" + i, go, 512, 160, 200, 100);
+					b.RimagePortrait.texture = null; // no banner until one is fetched
 					b.RimagePortrait.gameObject.AddComponent<OldMoatGames.AnimatedGifPlayer>();
 					b.RimagePortrait.gameObject.AddComponent<PortraitRawImage>();
 					b.RimageLandScape = Ui.Picture("PromoLandscapeImage" + i, go, 512, 160, 300, 66);
+					b.RimageLandScape.texture = null; // no banner until one is fetched
 					b.RimageLandScape.gameObject.AddComponent<OldMoatGames.AnimatedGifPlayer>();
 					b.RimageLandScape.gameObject.AddComponent<LandscapeRawImage>();
 					b.portraitButton = Ui.Rect("PromoPortrait" + i, go, 512, 160, 200, 100);

@@ -687,7 +687,8 @@ namespace UnityEngine
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!Serializable(f.FieldType)) continue;
-                    f.SetValue(to, CloneValue(f.GetValue(from), map, 0));
+                    object v = CloneValue(f.GetValue(from), map, 0);
+                    f.SetValue(to, v == null && f.FieldType == typeof(string) ? "" : v); // a serialized string is never null
                 }
         }
 

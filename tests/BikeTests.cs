@@ -1,0 +1,122 @@
+// Issue 5's rules for the player's bike, through the race scene: brake, crash, checkpoint
+// restart, flips, tilt.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BikeTests
+{
+	static Transform Body => RaceTests.Body;
+
+	static void LeanUntilCrashed()
+	{
+		Host.Press("Right");
+		for (int i = 0; i < 30 && !BikeController.crashed; i++) Host.Wait(0.1f);
+		Host.Release("Right");
+	}
+
+	[Fact]
+	public void BrakeSlowsThenBacksTheBike()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		Host.Press("Accelerate");
+		Host.Wait(3);
+		Host.Release("Accelerate");
+		float x = Body.position.x;
+		Host.Press("Brake");
+		Host.Wait(3);
+		Assert.True(Body.position.x < x, Body.position.x + " not behind " + x);
+		Assert.True(BikeController.instance.localVel.x < 0);
+		GameRun.NoErrors();
+	}
+
+	// The lose screen comes once: one player-dead event, one Fail event; the engine stops.
+	[Fact]
+	public void LeanIntoTheGroundCrashesOnce()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		int dead = 0;
+		GamePlayUIManager.instance.OnPlayerDead += () => dead++;
+		Host.Press("Accelerate");
+		Host.Wait(3);
+		LeanUntilCrashed();
+		Host.Wait(3);
+		Assert.Contains("\"You Crashed !\"", GameRun.Show());
+		Assert.DoesNotContain("[Accelerate]", GameRun.Show());
+		Assert.Equal(1, dead);
+		Assert.Single(GameRun.Log.ToString().Split('\n'), l => l.StartsWith("[analytics] Fail Failed_Level_1"));
+		Assert.False(SoundManger.instance.engineSound.isPlaying);
+		GameRun.NoErrors();
+	}
+
+	// Both checkpoints passed, then a crash: the restart is at the second, and the bike rides on to
+	// the finish, too late to beat the slowest rival (24 s).
+	[Fact]
+	public void CheckpointRestartUsesTheLastCheckpointPassed()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		Host.Press("Accelerate");
+		Host.Wait(16.5f);
+		Assert.True(Body.position.x > 151);
+		LeanUntilCrashed();
+		Host.Wait(2);
+		Assert.Contains("\"You Crashed !\"", GameRun.Show());
+		GameRun.Tap("RestartCheckpoint");
+		Assert.InRange(Body.position.x, 149.5f, 152f); // accelerate is still held
+		Assert.False(BikeController.crashed);
+		Assert.Contains("[Accelerate]", GameRun.Show());
+		Host.Wait(10);
+		Assert.Contains("\"You Lost !\"", GameRun.Show());
+		GameRun.NoErrors();
+	}
+
+	// Held lean over the gap: each full turn scores 100 once and shows its flip text.
+	[Fact]
+	public void FullTurnScoresOncePerTurn()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		Host.Press("Accelerate");
+		Host.Wait(11.1f);
+		Host.Press("Right");
+		Host.Wait(0.6f);
+		Assert.Equal(0, GamePlayUIManager.score);
+		Host.Wait(0.85f);
+		Assert.Equal(100, GamePlayUIManager.score);
+		Assert.Contains("\"Front Flip +100\"", GameRun.Show());
+		Assert.Contains("\"Stunt Score :100\"", GameRun.Show());
+		Host.Wait(1.3f);
+		Assert.Equal(200, GamePlayUIManager.score);
+		Host.Release("Right");
+		Host.Wait(1);
+		Assert.Equal(200, GamePlayUIManager.score);
+		Assert.False(BikeController.crashed);
+		GameRun.NoErrors();
+	}
+
+	// Button mode ignores the device tilt; after choosing tilt in the shop, tilt leans the bike
+	// and the lean buttons are gone.
+	[Fact]
+	public void TiltSteersOnlyInTiltMode()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		Host.Tilt(1);
+		Host.Wait(0.5f);
+		Assert.Equal(0f, Body.eulerAngles.z, 1);
+
+		Host.Tilt(0);
+		GameRun.Tap("Pause", "PauseLevels", "Level1", "TouchTilt", "Select");
+		Host.Wait(4);
+		GameRun.Tap("HelpScreen");
+		Assert.DoesNotContain("[Right]", GameRun.Show());
+		Host.Tilt(1);
+		Host.Wait(0.2f);
+		Host.Tilt(0);
+		Assert.NotEqual(0f, Body.eulerAngles.z, 1);
+		GameRun.NoErrors();
+	}
+}
