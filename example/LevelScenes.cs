@@ -29,7 +29,9 @@ public static class LevelScenes
 		winParticles.AddComponent<ParticleSystem>();
 		winParticles.SetActive(false);
 		var follow = cam.AddComponent<SmoothFollow>();
-		cam.AddComponent<ColorCorrectionEffect>().textureRamp = Ui.Tex("ColorRamp");
+		var colorCorrection = cam.AddComponent<ColorCorrectionEffect>();
+		colorCorrection.textureRamp = Ui.Tex("ColorRamp");
+		colorCorrection.shader = Shader.Find("Hidden/Color Correction Effect");
 
 		var bikePos = Ui.Obj("BikePos").AddComponent<BikePos>();
 		follow.target = bikePos.transform;

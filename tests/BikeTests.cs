@@ -119,4 +119,48 @@ public class BikeTests
 		Assert.NotEqual(0f, Body.eulerAngles.z, 1);
 		GameRun.NoErrors();
 	}
+
+	// Job 10: the wobbling help text, then while riding: the camera and the recorder's follower on
+	// the body, the name label over it, the rider's animation and IK pins, turning tyres, and the
+	// camera's colour-correction effect on.
+	[Fact]
+	public void CameraAndRiderFollowTheBike()
+	{
+		GameRun.Start();
+		Host.Wait(1);
+		GameRun.Tap("Play", "Level1", "Select");
+		Host.Wait(4);
+		var wobble = Host.Find("TapToStart").transform;
+		float s1 = wobble.localScale.x;
+		Host.Wait(0.3f);
+		Assert.NotEqual(s1, wobble.localScale.x);
+		GameRun.Tap("HelpScreen");
+
+		Host.Press("Accelerate");
+		Host.Wait(5);
+		var cam = Camera.main;
+		Assert.Equal(Body.position.x, cam.transform.position.x, 0);
+		var follower = Host.Find("PlayerFollower").transform;
+		Assert.Equal(Body.position, follower.position);
+		// The label is placed in Update from the camera LateUpdate moved last frame: a frame behind.
+		Vector3 label = cam.WorldToScreenPoint(follower.position + new Vector3(0, 2, 0));
+		Vector3 at = Host.Find("PlayerName").transform.position;
+		Assert.InRange(at.x - label.x, -20f, 20f);
+		Assert.InRange(at.y - label.y, -20f, 20f);
+
+		var rider = Host.Find("Rider");
+		Assert.True(rider.GetComponent<Animation>().IsPlaying("RIDING"));
+		Assert.True(rider.GetComponent<Animation>()["RIDING"].speed > 1);
+		Vector3 bar = Host.Find("HandleBar").transform.position;
+		Assert.Equal(bar, rider.GetComponent<Animator>().GetIKPosition(AvatarIKGoal.RightHand));
+		Assert.Equal(1f, rider.GetComponent<Animator>().GetIKPositionWeight(AvatarIKGoal.LeftFoot));
+		Assert.Equal(bar, Host.Find("RightHand").transform.position);
+		var tyre = Host.Find("rearWheelTyre").transform;
+		float z = tyre.eulerAngles.z;
+		Host.Step();
+		Assert.NotEqual(z, tyre.eulerAngles.z);
+
+		Assert.True(cam.GetComponent<ColorCorrectionEffect>().enabled, "colour correction is off");
+		GameRun.NoErrors();
+	}
 }

@@ -20,6 +20,11 @@ public static class GameRun
 	public static void Start(bool keepData = false)
 	{
 		Scenes.RegisterAll();
+		if (!keepData || DataPath == null)
+			DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Log = new StringWriter();
+		Host.Out = Log;
+		Scenes.Reset(DataPath); // the last run's objects go while its statics still hold
 		var fields = typeof(GameManager).Assembly.GetTypes().Concat(typeof(AppStore).Assembly.GetTypes())
 			.Where(t => !t.IsGenericTypeDefinition)
 			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -28,11 +33,6 @@ public static class GameRun
 			statics = fields.Select(f => (f, Copy(f.GetValue(null)))).ToList();
 		else
 			foreach (var (f, v) in statics) f.SetValue(null, Copy(v));
-		if (!keepData || DataPath == null)
-			DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		Log = new StringWriter();
-		Host.Out = Log;
-		Scenes.Reset(DataPath);
 		PromoServer.PointGameAt();
 		Host.Start();
 	}

@@ -127,7 +127,7 @@ public class GhostTests
 	static GhostRecordContainer RecordThroughACrash()
 	{
 		var tool = GhostTool.instance;
-		tool.startRecording(new[] { Host.Find("PlayerFollower").GetComponent<Ghostable>() }, "test1");
+		tool.startRecording(new[] { Host.Find("PlayerFollower").GetComponent<Ghostable>() }, "test");
 		Host.Press("Accelerate");
 		Host.Wait(3);
 		Host.Press("Right");
@@ -135,10 +135,10 @@ public class GhostTests
 		Host.Release("Right");
 		Host.Wait(2);
 		Assert.True(BikeController.crashed);
-		tool.stopRecording("test1");
-		var rec = GhostDataHandler.SaveCache["test1"];
+		tool.stopRecording("test");
+		var rec = GhostDataHandler.SaveCache["test"];
 		rec.finishedTime = 4.25f;
-		tool.saveRecordingFromCache("test1", true, "test1");
+		tool.saveRecordingFromCache("test", true, "test");
 		Time.timeScale = 1;
 		return rec;
 	}
@@ -153,9 +153,9 @@ public class GhostTests
 		Assert.Contains(false, rec.crashed);
 
 		var tool = GhostTool.instance;
-		Assert.True(tool.isReplayExisting("test1"));
-		tool.receiveReplay("friend", tool.shareReplay("test1"));
-		foreach (var loaded in new[] { Loaded("test1"), Loaded("friend") })
+		Assert.True(tool.isReplayExisting("test"));
+		tool.receiveReplay("friend", tool.shareReplay("test"));
+		foreach (var loaded in new[] { Loaded("test"), Loaded("friend") })
 		{
 			Assert.Equal(4.25f, loaded.finishedTime);
 			Assert.Equal(rec.times, loaded.times);
@@ -169,8 +169,8 @@ public class GhostTests
 		GameRun.NoErrors();
 	}
 
-	// Replayed as RecordingTest does it (name "test1"), the ghost takes the recorded poses and hands
-	// the crash flag to ReplayComponents, then ends with GhostTool's Finished.
+	// Replayed as the player's file, the ghost takes the recorded poses and hands the crash flag to
+	// ReplayComponents, then ends with GhostTool's Finished.
 	[Fact]
 	public void LoadedRecordingReplaysItsPosesAndCrashFlags()
 	{
@@ -178,12 +178,14 @@ public class GhostTests
 		GameRun.ToRace();
 		var rec = RecordThroughACrash();
 		var tool = GhostTool.instance;
-		string id = tool.loadReplay("test1");
+		string name = RecordingManager.instance.playerFileName;
+		tool.receiveReplay(name, tool.shareReplay("test"));
+		string id = tool.loadReplay(name);
 		string finished = null;
 		tool.OnFinished += f => finished = f;
 		tool.startReplaying(id);
 		Host.Wait(1);
-		var ghost = Ghost("test1");
+		var ghost = Ghost(name);
 		Assert.True(ghost.activeInHierarchy);
 		int i = rec.times.FindIndex(t => t >= 1);
 		Assert.Equal(rec.records[0].positions[i].x, ghost.transform.position.x, 0);
@@ -193,7 +195,7 @@ public class GhostTests
 		Assert.Equal(1, ReplayComponents.crashedState[0]);
 		Host.Wait(1);
 		Assert.Equal(id, finished);
-		Assert.Null(Ghost("test1"));
+		Assert.Null(Ghost(name));
 		GameRun.NoErrors();
 	}
 }

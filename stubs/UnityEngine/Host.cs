@@ -62,6 +62,7 @@ namespace UnityEngine
         public static void Reset(string persistentDataPath, string streamingAssetsPath)
         {
             Engine.Clear();
+            PlayerPrefs.Flush(); // saved on quitting, as Unity does
             Input.Clear();
             foreach (GameObject go in wiring.Keys.ToArray()) if (go.destroyed) wiring.Remove(go);
             downTarget = upTarget = null;

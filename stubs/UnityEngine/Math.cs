@@ -69,7 +69,7 @@ namespace UnityEngine
             + ", " + z.ToString(format, CultureInfo.InvariantCulture) + ")";
     }
 
-    public struct Quaternion
+    public struct Quaternion : IEquatable<Quaternion>
     {
         public float x, y, z, w;
 
@@ -232,6 +232,14 @@ namespace UnityEngine
             Vector3 t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
         }
+
+        public bool Equals(Quaternion o) => x == o.x && y == o.y && z == o.z && w == o.w;
+        public override bool Equals(object o) => o is Quaternion q && Equals(q);
+        public override int GetHashCode() => HashCode.Combine(x, y, z, w);
+        public override string ToString() => ToString("F1");
+        public string ToString(string format) =>
+            "(" + x.ToString(format, CultureInfo.InvariantCulture) + ", " + y.ToString(format, CultureInfo.InvariantCulture) + ", "
+            + z.ToString(format, CultureInfo.InvariantCulture) + ", " + w.ToString(format, CultureInfo.InvariantCulture) + ")";
     }
 
     public struct Color
