@@ -51,5 +51,15 @@ public static class GameRun
 		Tap("HelpScreen");
 	}
 
+	// A save runs off the frame loop and frames here outrun the writer: step until it says saved.
+	public static void WaitSaved(string name)
+	{
+		for (int i = 0; i < 400 && !Log.ToString().Contains(name + " is saved"); i++)
+		{
+			System.Threading.Thread.Sleep(5);
+			Host.Step();
+		}
+	}
+
 	public static void NoErrors() => Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
 }

@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -11,15 +10,10 @@ public class GhostTests
 {
 	static GameObject Ghost(string name) => Host.Find(name + "_ghost0");
 
-	// The win saves the run off the frame loop; frames here outrun the writer, so wait for it.
 	static void FinishAndWaitSaved()
 	{
 		RaceTests.RideToFinish();
-		for (int i = 0; i < 400 && !GameRun.Log.ToString().Contains("playerFile is saved"); i++)
-		{
-			Thread.Sleep(5);
-			Host.Step();
-		}
+		GameRun.WaitSaved("playerFile");
 		Assert.True(File.Exists(Path.Combine(GameRun.DataPath, "playerFile")));
 	}
 

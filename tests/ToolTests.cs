@@ -1,0 +1,44 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Job 11: the developer tools as the scenes carry them.
+public class ToolTests
+{
+	[Fact]
+	public void CoinKeyReplayLoaderBenchAndOrderTable()
+	{
+		GameRun.Start();
+		Host.Wait(1);
+		Assert.NotNull(Host.Find("MainParent").GetComponent<MainParent>()); // Initializer's copy
+		GameRun.Tap("Help", "Back"); // ChangeScene back to build index 0
+		Assert.Equal("FirstScene", Application.loadedLevelName);
+
+		GameRun.ToRace();
+		Host.Set("Tools.active", "true");
+		Host.Press("Accelerate");
+		Host.Wait(1);
+		Host.Key("c");
+		var coin = Host.Find("Coin(Clone)");
+		Assert.NotNull(coin);
+		Assert.Equal(BikeController.instance.rearWheel.transform.position.x, coin.transform.position.x, 0);
+		Assert.Contains("coins 1", GameRun.Log.ToString());
+
+		Host.Set("RecordingManager.RecordingManager.loadPlr", "true");
+		Host.Step();
+		Assert.Contains("REplay Started", GameRun.Log.ToString());
+
+		Application.LoadLevel("RecordingTest");
+		Host.Wait(0.1f);
+		Assert.Contains("Output ={{3,2,1},{2,1,3}", GameRun.Log.ToString()); // rivals slowest first, level by level
+		foreach (string step in new[] { "startRecording", "stopRecording", "saveRecording", "loadRecording" })
+		{
+			if (step == "loadRecording") GameRun.WaitSaved("test");
+			Host.Set("RecordingTest.RecordingTest." + step, "true");
+			Host.Wait(0.5f);
+		}
+		Assert.True(File.Exists(Path.Combine(GameRun.DataPath, "test")));
+		Assert.Contains(GhostReplayHandler.recordedObjects, r => r.name == "test");
+		GameRun.NoErrors();
+	}
+}
