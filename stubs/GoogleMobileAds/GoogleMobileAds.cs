@@ -110,18 +110,6 @@ namespace GoogleMobileAds.Api
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
-        public void Show()
-        {
-            if (!destroyed)
-                Debug.Log("[ads] banner shown at " + position);
-        }
-
-        public void Hide()
-        {
-            if (!destroyed)
-                Debug.Log("[ads] banner hidden");
-        }
-
         public void Destroy()
         {
             if (!destroyed)

@@ -12,8 +12,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 
     public class Object
     {
@@ -38,7 +36,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
 
         public static void Destroy(Object obj) => Engine.DestroyLater(obj, 0f);
-        public static void Destroy(Object obj, float t) => Engine.DestroyLater(obj, t);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
@@ -47,25 +44,10 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.kept = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.Live())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is T t) return t;
-            return null;
-        }
-
         public static Object Instantiate(Object original) => Engine.Clone(original, null, false, false, default, default);
-        public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, false, false, default, default);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Engine.Clone(original, parent, instantiateInWorldSpace, false, default, default);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, true, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Engine.Clone(original, parent, true, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -82,11 +64,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
-        {
-            foreach (Type t in components)
-                if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
-        }
         internal GameObject(string name, bool rect)
         {
             this.name = name;
@@ -161,33 +138,12 @@ namespace UnityEngine
                 }
             return default;
         }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            foreach (GameObject go in Engine.Tree(this))
-                if (includeInactive || go.activeInHierarchy) list.AddRange(go.GetComponents<T>());
-            return list.ToArray();
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!activeInHierarchy) return;
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour b && !b.destroyed) Engine.Send(b, methodName, value, true);
-        }
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject go in Engine.Tree(this).ToArray()) go.SendMessage(methodName, value, options);
         }
 
         public static GameObject Find(string name)
@@ -208,15 +164,6 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.Live())
-                if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Engine.Live().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
     }
 
     public class Component : Object
@@ -229,14 +176,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
         public Component GetComponent(Type type) => gameObjectRef.GetComponent(type);
-        public Component GetComponent(string type) => gameObjectRef.GetComponent(type);
-        public T[] GetComponents<T>() => gameObjectRef.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObjectRef.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectRef.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObjectRef.GetComponentInParent<T>();
         public bool CompareTag(string t) => gameObjectRef.tag == t;
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObjectRef.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObjectRef.BroadcastMessage(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -248,37 +188,12 @@ namespace UnityEngine
             get => enabledFlag;
             set { if (enabledFlag == value) return; enabledFlag = value; if (gameObject != null) Engine.RefreshOne(this); }
         }
-        public bool isActiveAndEnabled => isOn;
     }
 
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            MethodInfo m = Engine.FindMethod(GetType(), methodName);
-            if (m == null) { Debug.LogError("StartCoroutine: no method " + methodName); return null; }
-            var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-            Coroutine c = Engine.StartCoroutine(this, e);
-            if (c != null) c.methodName = methodName;
-            return c;
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.routine == routine) c.done = true;
-        }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true;
-        }
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
-
-        public void Invoke(string methodName, float time) => StartCoroutine(Engine.InvokeLater(this, methodName, time, -1f));
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => StartCoroutine(Engine.InvokeLater(this, methodName, time, repeatRate));
-        public void CancelInvoke() { foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.invoke != null) c.done = true; }
-        public void CancelInvoke(string methodName) { foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.invoke == methodName) c.done = true; }
-        public bool IsInvoking(string methodName) => Engine.coroutines.Any(c => c.owner == this && !c.done && c.invoke == methodName);
 
         public static void print(object message) => Debug.Log(message);
     }
@@ -289,7 +204,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
@@ -298,7 +212,6 @@ namespace UnityEngine
         internal double until;
         internal int lastFrame;
         internal bool done;
-        internal string methodName, invoke;
     }
 
     // The engine's state and frame loop; Host drives it.
@@ -602,20 +515,6 @@ namespace UnityEngine
         internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines) if (c.owner == (object)owner) c.done = true;
-        }
-
-        internal static IEnumerator InvokeLater(MonoBehaviour owner, string name, float delay, float repeat)
-        {
-            Coroutine self = coroutines[coroutines.Count - 1];
-            self.invoke = name;
-            if (delay > 0) yield return new WaitForSeconds(delay);
-            else yield return null;
-            do
-            {
-                Send(owner, name, null, true);
-                if (repeat < 0) yield break;
-                yield return new WaitForSeconds(repeat);
-            } while (true);
         }
 
         // ---- Instantiate ----

@@ -14,9 +14,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float time => (float)Engine.time;
         public static float fixedTime => (float)Engine.fixedTime;
-        public static float unscaledTime => (float)Engine.realtime;
         public static float realtimeSinceStartup => (float)Engine.realtime;
-        public static int frameCount => Engine.frame;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         static float scale = 1f;
         public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
@@ -26,79 +24,54 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
     public static class Input
     {
         internal static Vector3 mouse;
-        internal static bool button, buttonDown, buttonUp;
+        internal static bool buttonDown, buttonUp;
         internal static Touch[] touchList = new Touch[0];
         internal static readonly HashSet<string> keysDown = new HashSet<string>();
         internal static Vector3 accel = Vector3.zero;
 
         public static Vector3 mousePosition => mouse;
-        public static bool GetMouseButton(int b) => b == 0 && button;
         public static bool GetMouseButtonDown(int b) => b == 0 && buttonDown;
         public static bool GetMouseButtonUp(int b) => b == 0 && buttonUp;
         public static int touchCount => touchList.Length;
         public static Touch GetTouch(int index) => touchList[index];
-        public static Touch[] touches => (Touch[])touchList.Clone();
         public static bool GetKeyDown(string name) => keysDown.Contains(name.ToLowerInvariant());
-        public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
-        public static bool GetKey(string name) => GetKeyDown(name);
         public static float GetAxis(string axisName) => 0f;
         public static Vector3 acceleration => accel;
-        public static bool multiTouchEnabled { get; set; } = true;
 
         internal static void Clear()
         {
             mouse = Vector3.zero;
-            button = buttonDown = buttonUp = false;
+            buttonDown = buttonUp = false;
             touchList = new Touch[0];
             keysDown.Clear();
             accel = Vector3.zero;
         }
     }
 
-    public enum KeyCode { None, Space, Escape, Return, LeftArrow, RightArrow, UpArrow, DownArrow, A, B, C, D, E, R, S, W }
-
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
-
     public static class Screen
     {
         public static int width { get; internal set; } = 1024;
         public static int height { get; internal set; } = 768;
-        public static float dpi => 96f;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout { get; set; }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { WindowsPlayer, WindowsEditor, LinuxPlayer }
 
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string persistentDataPath { get; internal set; } = ".";
         public static string streamingAssetsPath { get; internal set; } = "StreamingAssets";
-        public static string dataPath => ".";
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
-        public static string version => "1.0";
-        public static string identifier => "com.game.standin";
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static bool runInBackground { get; set; }
 
         public static void OpenURL(string url) => Host.Out.WriteLine("OpenURL: " + url);
-        public static void Quit() => Host.Out.WriteLine("Quit");
 
         public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
         public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
@@ -118,10 +91,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value; dirty = true; }
         public static void SetFloat(string key, float value) { values[key] = value; dirty = true; }
         public static void SetString(string key, string value) { values[key] = value ?? ""; dirty = true; }
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) { dirty |= values.Remove(key); }
         public static void DeleteAll() { values.Clear(); dirty = true; }
-        public static void Save() { dirty = true; Flush(); }
 
         // One line per key: type, key and value, tab-separated, with \ escapes.
         internal static void Flush()
@@ -167,23 +137,17 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Host.Out.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Host.Out.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message)
         {
             Host.Out.WriteLine("Error: " + message);
             Host.Errors.Add("" + message);
         }
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogException(Exception exception) => Engine.LogException(exception);
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier => "0f3c2b9a-stand-in-device-0001";
-        public static string deviceModel => "Stand-in device";
-        public static string operatingSystem => "Linux";
     }
 
     public struct LayerMask
@@ -193,24 +157,12 @@ namespace UnityEngine
         {
             ["Default"] = 0, ["TransparentFX"] = 1, ["Ignore Raycast"] = 2, ["Water"] = 4, ["UI"] = 5, ["IgnoreInReplay"] = 9,
         };
-        public int value;
         public static int NameToLayer(string layerName) => layers.TryGetValue(layerName, out int l) ? l : -1;
-        // Not Unity: the host's way to add a layer of the project's settings.
-        public static void SetLayerName(int layer, string layerName) => layers[layerName] = layer;
-        public static string LayerToName(int layer) => layers.FirstOrDefault(p => p.Value == layer).Key ?? "";
-        public static implicit operator int(LayerMask mask) => mask.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(int sceneBuildIndex) => Engine.pendingScene = sceneBuildIndex;
@@ -220,6 +172,5 @@ namespace UnityEngine.SceneManagement
             if (index < 0) Debug.LogError("Scene '" + sceneName + "' is not registered");
             else Engine.pendingScene = index;
         }
-        public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName, buildIndex = Engine.loadedScene };
     }
 }

@@ -69,7 +69,6 @@ namespace UnityEngine
             Screen.width = 1024;
             Screen.height = 768;
             AudioListener.pause = false;
-            AudioListener.volume = 1f;
             Application.persistentDataPath = persistentDataPath;
             Application.streamingAssetsPath = streamingAssetsPath;
             Directory.CreateDirectory(persistentDataPath);
@@ -128,9 +127,9 @@ namespace UnityEngine
         static void TouchAt(Vector2 p, TouchPhase phase, Vector2 delta)
         {
             Input.mouse = new Vector3(p.x, p.y, 0f);
-            Input.touchList = new[] { new Touch { fingerId = 0, position = p, deltaPosition = delta, phase = phase, tapCount = 1, deltaTime = 1f / 60f } };
-            if (phase == TouchPhase.Began) { Input.button = true; Input.buttonDown = true; }
-            if (phase == TouchPhase.Ended) { Input.button = false; Input.buttonUp = true; }
+            Input.touchList = new[] { new Touch { position = p, deltaPosition = delta, phase = phase } };
+            if (phase == TouchPhase.Began) Input.buttonDown = true;
+            if (phase == TouchPhase.Ended) Input.buttonUp = true;
         }
 
         static bool Touchable(string name, string command, out GameObject go, out Vector2 point)

@@ -13,33 +13,25 @@ namespace UnityEngine
     {
         [SerializeField] float clipLength;
         public float length => clipLength;
-        public int samples { get; private set; }
-        public int frequency { get; private set; } = 44100;
-        public int channels { get; private set; } = 1;
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, clipLength = (float)lengthSamples / frequency };
+            new AudioClip { name = name, clipLength = (float)lengthSamples / frequency };
     }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Logarithmic, Linear }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, spatialBlend, minDistance = 1f, maxDistance = 500f, time;
-        public bool loop, mute, playOnAwake = true, ignoreListenerPause;
+        public float volume = 1f, pitch = 1f, time;
+        public bool loop, playOnAwake = true, ignoreListenerPause;
         public AudioRolloffMode rolloffMode;
         [NonSerialized] bool playing, paused;
-        [NonSerialized] public AudioClip lastOneShot;
 
         public bool isPlaying => playing && !paused && !(AudioListener.pause && !ignoreListenerPause);
         public void Play() { playing = true; paused = false; time = 0f; }
-        public void Play(ulong delay) => Play();
-        public void PlayDelayed(float delay) => Play();
         public void Stop() { playing = false; paused = false; time = 0f; }
         public void Pause() => paused = true;
-        public void UnPause() => paused = false;
-        public void PlayOneShot(AudioClip c) => lastOneShot = c;
-        public void PlayOneShot(AudioClip c, float volumeScale) => lastOneShot = c;
+        public void PlayOneShot(AudioClip c) { }
 
         void Awake() { if (playOnAwake && clip != null) Play(); }
         void OnDisable() => Stop();
@@ -56,25 +48,22 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour
     {
-        public static float volume { get; set; } = 1f;
         public static bool pause { get; set; }
     }
 
     // ---- legacy animation ----
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public enum AnimationBlendMode { Blend, Additive }
-    public enum PlayMode { StopSameLayer, StopAll }
+    public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum AnimationBlendMode { Blend }
+    public enum PlayMode { StopSameLayer }
 
     public sealed class AnimationClip : Object
     {
         public float length = 1f;
         public WrapMode wrapMode;
-        public bool legacy = true;
     }
 
     public sealed class AnimationState
     {
-        public string name { get; internal set; }
         public AnimationClip clip { get; internal set; }
         public float speed = 1f, weight = 1f, time;
         public WrapMode wrapMode;
@@ -105,7 +94,7 @@ namespace UnityEngine
                 if (states != null) return states;
                 states = new Dictionary<string, AnimationState>();
                 for (int i = 0; i < clips.Count; i++)
-                    states[clipNames[i]] = new AnimationState { name = clipNames[i], clip = clips[i], wrapMode = clips[i].wrapMode };
+                    states[clipNames[i]] = new AnimationState { clip = clips[i], wrapMode = clips[i].wrapMode };
                 return states;
             }
         }
@@ -115,15 +104,13 @@ namespace UnityEngine
         {
             clips.Add(c);
             clipNames.Add(newName);
-            States[newName] = new AnimationState { name = newName, clip = c, wrapMode = c.wrapMode };
+            States[newName] = new AnimationState { clip = c, wrapMode = c.wrapMode };
             if (clip == null) clip = c;
         }
-        public int GetClipCount() => clips.Count;
         public bool isPlaying => States.Values.Any(s => s.enabled);
         public bool IsPlaying(string name) => this[name]?.enabled ?? false;
 
         public bool Play() => clip != null && Play(clipNames[clips.IndexOf(clip)]);
-        public bool Play(PlayMode mode) => Play();
         public bool Play(string name, PlayMode mode = PlayMode.StopSameLayer)
         {
             AnimationState s = this[name];
@@ -134,15 +121,6 @@ namespace UnityEngine
             return true;
         }
         public void CrossFade(string name, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(name, mode);
-        public void Blend(string name, float targetWeight = 1f, float fadeLength = 0.3f)
-        {
-            AnimationState s = this[name];
-            if (s != null) { s.enabled = true; s.weight = targetWeight; }
-        }
-        public void Stop() { foreach (AnimationState s in States.Values) { s.enabled = false; s.time = 0f; } }
-        public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
-        public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-        public void Sample() { }
         public IEnumerator GetEnumerator() => States.Values.ToList().GetEnumerator();
 
         void Awake() { if (playAutomatically && clip != null) Play(); }
@@ -168,25 +146,12 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public float speed = 1f;
-        public bool applyRootMotion;
         [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         [NonSerialized] readonly Dictionary<AvatarIKGoal, (Vector3 pos, float weight)> ik = new Dictionary<AvatarIKGoal, (Vector3, float)>();
-        [NonSerialized] public string currentState = "";
-        [NonSerialized] bool playback;
 
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => currentState = stateName;
-        public void StartPlayback() => playback = true;
-        public void StopPlayback() => playback = false;
-        public bool isPlayingBack => playback;
+        public void StartPlayback() { }
 
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) => ik[goal] = (goalPosition, GetIKPositionWeight(goal));
         public Vector3 GetIKPosition(AvatarIKGoal goal) => ik.TryGetValue(goal, out var v) ? v.pos : Vector3.zero;
@@ -221,15 +186,10 @@ namespace UnityEngine
             if (propertyName == "_MainTex") mainTexture = texture;
             else textures[propertyName] = texture;
         }
-        public Texture GetTexture(string propertyName) =>
-            propertyName == "_MainTex" ? mainTexture : textures.TryGetValue(propertyName, out Texture t) ? t : null;
-        public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; }
-        public void SetFloat(string propertyName, float value) { }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
         [NonSerialized] bool ownMaterial;
 
@@ -247,21 +207,9 @@ namespace UnityEngine
             }
             set { sharedMaterial = value; ownMaterial = false; }
         }
-        public Material[] materials
-        {
-            get => material == null ? new Material[0] : new[] { material };
-            set => material = value.Length > 0 ? value[0] : null;
-        }
-        public Material[] sharedMaterials
-        {
-            get => sharedMaterial == null ? new Material[0] : new[] { sharedMaterial };
-            set => sharedMaterial = value.Length > 0 ? value[0] : null;
-        }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Transform[] bones = new Transform[0]; }
 
     public class Texture : Object
     {
@@ -270,55 +218,40 @@ namespace UnityEngine
         public virtual int height { get => h; set => h = value; }
     }
 
-    public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
-
     public sealed class Texture2D : Texture
     {
         Texture2D() { }
         public Texture2D(int width, int height) { w = width; h = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         public bool LoadImage(byte[] data)
         {
             if (!WWW.ImageSize(data, out int iw, out int ih)) return false;
             w = iw; h = ih;
             return true;
         }
-        public void Apply() { }
     }
 
     public sealed class RenderTexture : Texture
     {
-        public int depth;
         RenderTexture() { }
-        public RenderTexture(int width, int height, int depth) { w = width; h = height; this.depth = depth; }
-        public void Release() { }
+        public RenderTexture(int width, int height, int depth) { w = width; h = height; }
     }
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture?.name ?? "" };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture?.name ?? "" };
     }
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
     }
-
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     // Screen mapping: the camera looks along its forward; a world point maps to the screen centre plus its
     // offset from the camera, at Screen.height / (2 * orthographicSize) pixels per unit.
     public class Camera : Behaviour
     {
         public int cullingMask = -1;
-        public float fieldOfView = 60f, orthographicSize = 5f, depth, nearClipPlane = 0.3f, farClipPlane = 1000f;
-        public bool orthographic;
-        public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public RenderTexture targetTexture;
+        public float orthographicSize = 5f;
 
         public static Camera main
         {
@@ -345,18 +278,5 @@ namespace UnityEngine
         }
     }
 
-    public class ParticleSystem : Component
-    {
-        [NonSerialized] bool playing;
-        public bool isPlaying => playing;
-        public bool isStopped => !playing;
-        public void Play() => Play(true);
-        public void Play(bool withChildren) { playing = true; if (withChildren) foreach (ParticleSystem p in Children()) p.playing = true; }
-        public void Stop() => Stop(true);
-        public void Stop(bool withChildren) { playing = false; if (withChildren) foreach (ParticleSystem p in Children()) p.playing = false; }
-        public void Pause() => playing = false;
-        public void Clear() { }
-        public void Emit(int count) { }
-        IEnumerable<ParticleSystem> Children() => gameObject.GetComponentsInChildren<ParticleSystem>(true);
-    }
+    public class ParticleSystem : Component { }
 }

@@ -7,51 +7,42 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration, Impulse }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-        FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
+        FreezeRotationZ = 64
     }
-
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity, centerOfMass;
-        public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
-        public bool isKinematic, useGravity = true, freezeRotation, detectCollisions = true;
+        public Vector3 velocity, angularVelocity;
+        public float mass = 1f;
+        public bool isKinematic, useGravity = true, freezeRotation;
         public RigidbodyConstraints constraints;
-        public RigidbodyInterpolation interpolation;
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
         public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion r) => transform.rotation = r;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (isKinematic) return;
-            float dt = Time.fixedDeltaTime;
-            velocity += mode == ForceMode.Force ? force * (dt / mass) : mode == ForceMode.Acceleration ? force * dt
-                : mode == ForceMode.Impulse ? force / mass : force;
+            if (!isKinematic) velocity += ByMode(force, mode);
         }
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
         {
-            if (isKinematic) return;
-            float dt = Time.fixedDeltaTime;
-            angularVelocity += mode == ForceMode.Force ? torque * (dt / mass) : mode == ForceMode.Acceleration ? torque * dt
-                : mode == ForceMode.Impulse ? torque / mass : torque;
+            if (!isKinematic) angularVelocity += ByMode(torque, mode);
         }
-        public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddTorque(new Vector3(x, y, z), mode);
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => AddTorque(transform.TransformDirection(torque), mode);
+        // The change of velocity a force (or torque) makes in one fixed step, by ForceMode.
+        Vector3 ByMode(Vector3 f, ForceMode mode)
+        {
+            float dt = Time.fixedDeltaTime;
+            return mode == ForceMode.Force ? f * (dt / mass) : mode == ForceMode.Acceleration ? f * dt
+                : mode == ForceMode.Impulse ? f / mass : f;
+        }
         public bool IsSleeping() => false;
         public void WakeUp() { }
-        public void Sleep() { }
 
         internal void Step(float dt)
         {
@@ -126,21 +117,12 @@ namespace UnityEngine
         }
     }
 
-    public class Collision
-    {
-        public Collider collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity { get; internal set; }
-    }
+    public class Collision { }
 
     public static class Physics
     {
         static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
         {
@@ -208,7 +190,7 @@ namespace UnityEngine
         static void Deliver(Collider self, Collider other, string message, bool trigger)
         {
             if (self.destroyed || other.destroyed) return;
-            object arg = trigger ? (object)other : new Collision { collider = other, relativeVelocity = (other.attachedRigidbody?.velocity ?? Vector3.zero) - (self.attachedRigidbody?.velocity ?? Vector3.zero) };
+            object arg = trigger ? (object)other : new Collision();
             var targets = new List<GameObject> { self.gameObject };
             Rigidbody body = self.attachedRigidbody;
             if (body != null && body.gameObject != self.gameObject) targets.Add(body.gameObject);

@@ -34,50 +34,28 @@ namespace UnityEngine
         public Vector3 lossyScale => parentRef == null ? ls : Vector3.Scale(parentRef.lossyScale, ls);
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 local = lp + lr * Vector3.Scale(ls, p);
             return parentRef == null ? local : parentRef.TransformPoint(local);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 inParent = parentRef == null ? p : parentRef.InverseTransformPoint(p);
             Vector3 v = Quaternion.Inverse(lr) * (inParent - lp);
             return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
         static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
-        public void Translate(Vector3 t, Space relativeTo = Space.Self) =>
-            position += relativeTo == Space.World ? t : TransformDirection(t);
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
             Quaternion q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) lr = lr * q;
             else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self) lr = lr * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 d = worldPosition - position;
@@ -125,20 +103,6 @@ namespace UnityEngine
         public Transform root => parentRef == null ? this : parentRef.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentRef == null ? 0 : parentRef.children.IndexOf(this);
-        public void SetSiblingIndex(int index)
-        {
-            if (parentRef == null) return;
-            parentRef.children.Remove(this);
-            parentRef.children.Insert(System.Math.Clamp(index, 0, parentRef.children.Count), this);
-        }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true;
-            return false;
-        }
         public Transform Find(string path)
         {
             Transform t = this;
@@ -150,10 +114,6 @@ namespace UnityEngine
                 t = next;
             }
             return t;
-        }
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray()) c.SetParent(null, true);
         }
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
@@ -169,22 +129,12 @@ namespace UnityEngine
             get => new Vector2(lp.x, lp.y);
             set => lp = new Vector3(value.x, value.y, lp.z);
         }
-        public Vector3 anchoredPosition3D { get => lp; set => lp = value; }
         public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size) =>
-            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
-        public enum Axis { Horizontal, Vertical }
     }
 
     public static class RectTransformUtility
     {
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) =>
             cam == null ? new Vector2(worldPoint.x, worldPoint.y) : (Vector2)cam.WorldToScreenPoint(worldPoint);
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            Vector3 local = rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, rect.position.z));
-            return rect.rect.Contains(new Vector2(local.x, local.y));
-        }
     }
 }

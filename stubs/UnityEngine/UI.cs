@@ -4,25 +4,14 @@ using System;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-    public sealed class Canvas : Behaviour
-    {
-        public RenderMode renderMode;
-        public int sortingOrder;
-        public Camera worldCamera;
-    }
+    public sealed class Canvas : Behaviour { }
 }
 
 namespace UnityEngine.UI
 {
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public class MaskableGraphic : Graphic { }
@@ -31,23 +20,16 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public int fontSize = 14;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Type type;
-        public float fillAmount = 1f;
-        public bool preserveAspect;
     }
 
     public class RawImage : MaskableGraphic
     {
         public Texture texture;
-        public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
     }
 
     public class Slider : Behaviour
@@ -64,23 +46,5 @@ namespace UnityEngine.UI
                 sliderValue = wholeNumbers ? MathF.Round(v) : v;
             }
         }
-        public float normalizedValue
-        {
-            get => maxValue == minValue ? 0f : (sliderValue - minValue) / (maxValue - minValue);
-            set => this.value = minValue + value * (maxValue - minValue);
-        }
     }
-
-    public class CanvasScaler : Behaviour
-    {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public ScaleMode uiScaleMode;
-        public Vector2 referenceResolution = new Vector2(800f, 600f);
-        public float matchWidthOrHeight;
-    }
-}
-
-namespace UnityEngine
-{
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 }

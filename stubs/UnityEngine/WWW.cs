@@ -56,7 +56,6 @@ namespace UnityEngine
         }
 
         public bool isDone { get { task.Wait(TimeSpan.FromSeconds(10)); return task.IsCompleted; } }
-        public float progress => isDone ? 1f : 0f;
         public string error { get { return isDone ? err : null; } }
         public byte[] bytes => isDone ? data : new byte[0];
         public string text => isDone ? Encoding.UTF8.GetString(data) : "";
