@@ -187,4 +187,21 @@ public class RaceTests
 		Assert.Equal(new Vector3(60, 0, 0), Host.Find("Barrel").transform.position);
 		GameRun.NoErrors();
 	}
+
+	// The win screen reads the level after the current one: on the last level too.
+	[Fact]
+	public void LastLevelWinShowsTheWinScreen()
+	{
+		GameRun.Start();
+		Host.Wait(1);
+		GameRun.Tap("Play", "Level1");
+		ScrollLevel.index = LevelScenes.Levels - 1;
+		GameRun.Tap("Select");
+		Assert.Equal("level60", Application.loadedLevelName);
+		Host.Wait(4);
+		RideToFinish();
+		Assert.Contains("You Won !", GameRun.Show());
+		Assert.Contains("[NextLevel]", GameRun.Show());
+		GameRun.NoErrors();
+	}
 }
