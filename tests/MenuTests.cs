@@ -123,8 +123,7 @@ public class MenuTests
 	{
 		GameRun.Start();
 		GameRun.ToRace();
-		Host.Press("Accelerate");
-		Host.Wait(25);
+		RaceTests.RideToFinish();
 		Assert.Contains("You Won !", GameRun.Show());
 		GameRun.Tap("WinLevels");
 		Host.Wait(1);

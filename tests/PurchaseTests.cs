@@ -150,8 +150,7 @@ public class PurchaseTests
 	{
 		GameRun.Start();
 		GameRun.ToRace();
-		Host.Press("Accelerate");
-		Host.Wait(25);
+		RaceTests.RideToFinish();
 		Assert.Contains("You Won !", GameRun.Show());
 		OpenInterstitial();
 		Assert.Equal(2, GamePlayUIManager.WIN_STATUS);

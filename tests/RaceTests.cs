@@ -108,8 +108,7 @@ public class RaceTests
 		Assert.Contains("[Accelerate]", GameRun.Show());
 		Assert.Equal(0, Body.position.x, 1);
 		Assert.Equal(1, GhostReplayHandler.recordedObjects.Count(c => c.name == "Level_2_1"));
-		Host.Press("Accelerate");
-		Host.Wait(25);
+		RideToFinish();
 		Assert.Contains("\"You Won !\"", GameRun.Show());
 		Assert.Equal(1, Lines("[analytics] Complete Completed_Level_2"));
 		GameRun.NoErrors();
