@@ -319,6 +319,7 @@ public static class LevelScenes
 	static Animation Anim(GameObject go, params string[] clips)
 	{
 		var anim = go.AddComponent<Animation>();
+		anim.playAutomatically = false; // the scripts play their clips
 		foreach (var name in clips)
 		{
 			var clip = new AnimationClip();

@@ -63,8 +63,15 @@ public class GhostTool : MonoBehaviour
             RecordingManager.instance.OnPlayerReplayStarted += OnPlayerReplayStarted;
         }
     }
-    void FixedUpdate() { GhostRecordHandler.Tick(); }
-    void Update() { GhostDataHandler.Tick(); GhostReplayHandler.Tick(); }
+    void FixedUpdate()
+    {
+        GhostRecordHandler.Tick();
+    }
+    void Update()
+    {
+        GhostDataHandler.Tick();
+        GhostReplayHandler.Tick();
+    }
     public void startRecording(Ghostable _target, string _name)
     {
         // Bones are never recorded on their own. They are captured through the skinned target that

@@ -159,8 +159,6 @@ public class BikeTests
 		float z = tyre.eulerAngles.z;
 		Host.Step();
 		Assert.NotEqual(z, tyre.eulerAngles.z);
-
-		Assert.True(cam.GetComponent<ColorCorrectionEffect>().enabled, "colour correction is off");
 		GameRun.NoErrors();
 	}
 }

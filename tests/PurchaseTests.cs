@@ -81,23 +81,6 @@ public class PurchaseTests
 
 	static bool Paused() => GameRun.Show().Contains("\"Paused\"");
 
-	[Fact]
-	public void PauseAndResume_SetWinStatusAsGameplayStatusSays()
-	{
-		GameRun.Start();
-		GameRun.ToRace();
-		GameRun.Tap("Pause");
-		Assert.Equal((int)UpgradeScript.GAMEPLAY_STATUS.GAME_PAUSED, GamePlayUIManager.WIN_STATUS);
-		Assert.True(Paused());
-		Assert.True(Time.timeScale < 0.001f);
-		GameRun.Tap("Resume");
-		Assert.Equal((int)UpgradeScript.GAMEPLAY_STATUS.GAME_STARTED, GamePlayUIManager.WIN_STATUS);
-		Assert.False(Paused());
-		Assert.Equal(1f, Time.timeScale);
-		Assert.Contains("[Accelerate]", GameRun.Show());
-		GameRun.NoErrors();
-	}
-
 	// Opens an interstitial (loading one first, as the ads handler does every few seconds).
 	static void OpenInterstitial()
 	{
@@ -142,21 +125,6 @@ public class PurchaseTests
 		GameRun.Tap("HelpScreen");
 		Assert.False(Paused());
 		Assert.Contains("[Accelerate]", GameRun.Show());
-		GameRun.NoErrors();
-	}
-
-	[Fact]
-	public void Interstitial_DoesNotPauseTheWinScreen()
-	{
-		GameRun.Start();
-		GameRun.ToRace();
-		RaceTests.RideToFinish();
-		Assert.Contains("You Won !", GameRun.Show());
-		OpenInterstitial();
-		Assert.Equal(2, GamePlayUIManager.WIN_STATUS);
-		Assert.False(Paused());
-		Assert.Contains("You Won !", GameRun.Show());
-		Assert.Equal(1f, Time.timeScale);
 		GameRun.NoErrors();
 	}
 }

@@ -24,10 +24,4 @@ public class ImageEffectBase : MonoBehaviour
             return m_Material;
         }
     }
-
-    protected virtual void OnDisable()
-    {
-        if (m_Material)
-            DestroyImmediate(m_Material);
-    }
 }

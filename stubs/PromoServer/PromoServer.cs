@@ -1,14 +1,11 @@
 // Stand-in for the cross-promotion server that src/AppPromoButton.cs calls (landelin.com and the
 // two amazonaws API hosts), which can't be had here. An HttpListener on 127.0.0.1 at a free port
 // answers each endpoint in the form the script parses, from its own small data: promo app ids by
-// category, an orientation and an image each (blank GIFs and one blank PNG it makes itself, served
-// by the same server). It counts impressions and clicks. PointGameAt() maps the script's hosts to
+// category, an orientation and an image each (blank GIFs it makes itself, served by the same
+// server). It counts impressions and clicks. PointGameAt() maps the script's hosts to
 // it through Host.HostRedirects, so no other address is ever contacted.
 using System;
-using System.Buffers.Binary;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -33,14 +30,12 @@ public static class PromoServer
         public string Id, Category, Orientation, Image;
     }
 
-    // Category "1" is the one the server gives the game; the banners show only GIFs, so its apps
-    // have GIF images. Category "2" holds the PNG one.
+    // Category "1" is the one the server gives the game; the banners show only GIFs.
     static readonly App[] Apps =
     {
         new App { Id = "com.promo.stuntbike", Category = "1", Orientation = "Landscape", Image = "gif" },
         new App { Id = "com.promo.truckrace", Category = "1", Orientation = "Landscape", Image = "gif" },
         new App { Id = "com.promo.hillclimb", Category = "1", Orientation = "Portrait", Image = "gif" },
-        new App { Id = "com.promo.blockpuzzle", Category = "2", Orientation = "Portrait", Image = "png" },
     };
 
     static readonly object gate = new object();
@@ -135,7 +130,7 @@ public static class PromoServer
             }
             bool wide = pic.Orientation == "Landscape";
             int w = wide ? 120 : 80, h = wide ? 80 : 120;
-            Send(res, pic.Image == "gif" ? Gif(w, h) : Png(w, h), "image/" + pic.Image);
+            Send(res, Gif(w, h), "image/gif");
             return;
         }
 
@@ -194,48 +189,6 @@ public static class PromoServer
         res.ContentType = type;
         res.ContentLength64 = body.Length;
         res.OutputStream.Write(body, 0, body.Length);
-    }
-
-    // A white PNG of w x h (8-bit RGB).
-    static byte[] Png(int w, int h)
-    {
-        byte[] rows = new byte[h * (1 + 3 * w)];
-        for (int i = 0; i < rows.Length; i++)
-            rows[i] = (byte)(i % (1 + 3 * w) == 0 ? 0 : 255); // filter byte 0, then the pixels
-        MemoryStream z = new MemoryStream();
-        using (ZLibStream zs = new ZLibStream(z, CompressionLevel.Optimal, true))
-            zs.Write(rows, 0, rows.Length);
-
-        byte[] ihdr = new byte[13];
-        BinaryPrimitives.WriteInt32BigEndian(ihdr.AsSpan(0), w);
-        BinaryPrimitives.WriteInt32BigEndian(ihdr.AsSpan(4), h);
-        ihdr[8] = 8; // bit depth
-        ihdr[9] = 2; // RGB
-
-        MemoryStream png = new MemoryStream();
-        png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-        Chunk(png, "IHDR", ihdr);
-        Chunk(png, "IDAT", z.ToArray());
-        Chunk(png, "IEND", new byte[0]);
-        return png.ToArray();
-    }
-
-    static void Chunk(Stream s, string type, byte[] data)
-    {
-        byte[] body = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-        byte[] n = new byte[4];
-        BinaryPrimitives.WriteInt32BigEndian(n, data.Length);
-        s.Write(n);
-        s.Write(body);
-        uint c = 0xFFFFFFFF;
-        foreach (byte b in body)
-        {
-            c ^= b;
-            for (int k = 0; k < 8; k++)
-                c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
-        }
-        BinaryPrimitives.WriteUInt32BigEndian(n, ~c);
-        s.Write(n);
     }
 
     // A white GIF of w x h. The LZW data is a clear code before every two pixels, so the codes

@@ -76,7 +76,6 @@ namespace UnityEngine
 
         public bool activeSelf => activeFlag;
         public bool activeInHierarchy => activeFlag && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {

@@ -116,7 +116,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap360(ex * Mathf.Rad2Deg), Wrap360(ey * Mathf.Rad2Deg), Wrap360(ez * Mathf.Rad2Deg));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap360(float a)
@@ -135,7 +134,6 @@ namespace UnityEngine
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, MathF.Cos(half));
         }
 
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             if (forward.sqrMagnitude < 1e-12f) return identity;
@@ -249,7 +247,6 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static Color white => new Color(1f, 1f, 1f, 1f);
-        public static Color black => new Color(0f, 0f, 0f, 1f);
 
         public static Color Lerp(Color x, Color y, float t) => LerpUnclamped(x, y, Mathf.Clamp01(t));
         public static Color LerpUnclamped(Color x, Color y, float t) =>
@@ -262,12 +259,11 @@ namespace UnityEngine
 
         public Rect(float x, float y, float width, float height) { m_x = x; m_y = y; m_w = width; m_h = height; }
 
-        public float width { get => m_w; set => m_w = value; }
-        // setting one edge keeps the opposite edge where it is
-        public float xMin { get => m_x; set { float old = xMax; m_x = value; m_w = old - m_x; } }
-        public float yMin { get => m_y; set { float old = yMax; m_y = value; m_h = old - m_y; } }
-        public float xMax { get => m_x + m_w; set => m_w = value - m_x; }
-        public float yMax { get => m_y + m_h; set => m_h = value - m_y; }
+        public float width => m_w;
+        public float xMin => m_x;
+        public float yMin => m_y;
+        public float xMax => m_x + m_w;
+        public float yMax => m_y + m_h;
 
         public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
         public bool Contains(Vector3 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;

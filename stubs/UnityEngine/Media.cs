@@ -2,7 +2,6 @@
 // Nothing is heard or drawn: these keep the state the scripts set and read (playing or not, clip times, bools,
 // materials, textures, culling mask).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -23,11 +22,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f, time;
-        public bool loop, playOnAwake = true, ignoreListenerPause;
+        public bool loop, playOnAwake = true;
         public AudioRolloffMode rolloffMode;
         [NonSerialized] bool playing, paused;
 
-        public bool isPlaying => playing && !paused && !(AudioListener.pause && !ignoreListenerPause);
+        public bool isPlaying => playing && !paused && !AudioListener.pause;
         public void Play() { playing = true; paused = false; time = 0f; }
         public void Stop() { playing = false; paused = false; time = 0f; }
         public void Pause() => paused = true;
@@ -52,7 +51,7 @@ namespace UnityEngine
     }
 
     // ---- legacy animation ----
-    public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Loop = 2, ClampForever = 8 }
     public enum AnimationBlendMode { Blend }
     public enum PlayMode { StopSameLayer }
 
@@ -78,7 +77,7 @@ namespace UnityEngine
         }
     }
 
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         public AnimationClip clip;
         public bool playAutomatically = true;
@@ -121,7 +120,6 @@ namespace UnityEngine
             return true;
         }
         public void CrossFade(string name, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(name, mode);
-        public IEnumerator GetEnumerator() => States.Values.ToList().GetEnumerator();
 
         void Awake() { if (playAutomatically && clip != null) Play(); }
 
@@ -134,7 +132,7 @@ namespace UnityEngine
                 s.time += Time.deltaTime * s.speed;
                 WrapMode mode = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
                 if (s.time <= s.length && s.time >= 0f) continue;
-                if (mode == WrapMode.Loop || mode == WrapMode.PingPong) s.time = s.length > 0f ? ((s.time % s.length) + s.length) % s.length : 0f;
+                if (mode == WrapMode.Loop) s.time = s.length > 0f ? ((s.time % s.length) + s.length) % s.length : 0f;
                 else if (mode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0f, s.length);
                 else { s.enabled = false; s.time = 0f; }
             }
@@ -214,8 +212,8 @@ namespace UnityEngine
     public class Texture : Object
     {
         [SerializeField] internal int w = 2, h = 2;
-        public virtual int width { get => w; set => w = value; }
-        public virtual int height { get => h; set => h = value; }
+        public virtual int width => w;
+        public virtual int height => h;
     }
 
     public sealed class Texture2D : Texture

@@ -7,39 +7,20 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse }
-
-    [Flags]
-    public enum RigidbodyConstraints
-    {
-        FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-        FreezeRotationZ = 64
-    }
+    public enum ForceMode { Impulse }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public float mass = 1f;
         public bool isKinematic, useGravity = true, freezeRotation;
-        public RigidbodyConstraints constraints;
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public void MovePosition(Vector3 p) => transform.position = p;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        // An impulse changes the angular velocity at once (unit mass).
+        public void AddTorque(Vector3 torque, ForceMode mode)
         {
-            if (!isKinematic) velocity += ByMode(force, mode);
-        }
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
-        {
-            if (!isKinematic) angularVelocity += ByMode(torque, mode);
-        }
-        // The change of velocity a force (or torque) makes in one fixed step, by ForceMode.
-        Vector3 ByMode(Vector3 f, ForceMode mode)
-        {
-            float dt = Time.fixedDeltaTime;
-            return mode == ForceMode.Force ? f * (dt / mass) : mode == ForceMode.Acceleration ? f * dt
-                : mode == ForceMode.Impulse ? f / mass : f;
+            if (!isKinematic) angularVelocity += torque;
         }
         public bool IsSleeping() => false;
         public void WakeUp() { }
@@ -47,16 +28,9 @@ namespace UnityEngine
         internal void Step(float dt)
         {
             if (isKinematic) return;
-            Vector3 v = velocity;
-            if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
-            if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
-            if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
-            transform.position += v * dt;
+            transform.position += velocity * dt;
             Vector3 w = angularVelocity;
             if (freezeRotation) return;
-            if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0;
-            if ((constraints & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0;
-            if ((constraints & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0;
             float speed = w.magnitude;
             if (speed > 0f) transform.rotation = Quaternion.AngleAxis(speed * dt * Mathf.Rad2Deg, w / speed) * transform.rotation;
         }

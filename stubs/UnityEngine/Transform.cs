@@ -1,12 +1,11 @@
 // Engine stand-in (UnityEngine): Transform with parents and children, RectTransform (units are screen pixels).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 lp = Vector3.zero, ls = Vector3.one;
         internal Quaternion lr = Quaternion.identity;
@@ -33,7 +32,7 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentRef == null ? ls : Vector3.Scale(parentRef.lossyScale, ls);
 
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -115,7 +114,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
     // Canvas units are screen pixels: a UI object's world position is its screen point (origin bottom-left).

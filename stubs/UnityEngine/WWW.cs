@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task task;
@@ -69,9 +69,8 @@ namespace UnityEngine
                 return tex;
             }
         }
-        public void Dispose() { }
 
-        // Reads width and height from a PNG, GIF or JPEG header.
+        // Reads width and height from a PNG or GIF header.
         internal static bool ImageSize(byte[] d, out int width, out int height)
         {
             width = height = 0;
@@ -87,23 +86,6 @@ namespace UnityEngine
                 width = d[6] | d[7] << 8;
                 height = d[8] | d[9] << 8;
                 return true;
-            }
-            if (d[0] == 0xFF && d[1] == 0xD8)
-            {
-                int i = 2;
-                while (i + 9 < d.Length)
-                {
-                    if (d[i] != 0xFF) { i++; continue; }
-                    byte marker = d[i + 1];
-                    int len = d[i + 2] << 8 | d[i + 3];
-                    if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-                    {
-                        height = d[i + 5] << 8 | d[i + 6];
-                        width = d[i + 7] << 8 | d[i + 8];
-                        return true;
-                    }
-                    i += 2 + len;
-                }
             }
             return false;
         }
