@@ -306,6 +306,12 @@ namespace UnityEngine
             foreach (Behaviour b in behaviours.ToArray()) RefreshOne(b);
         }
 
+        static void StartPass()
+        {
+            foreach (Behaviour b in behaviours.ToArray())
+                if (b.isOn && !b.destroyed) EnsureStarted(b);
+        }
+
         static void EnsureStarted(Behaviour b)
         {
             if (b.started) return;
@@ -344,8 +350,7 @@ namespace UnityEngine
             Time.deltaTime = (float)scaled;
             Time.unscaledDeltaTime = (float)dt;
 
-            foreach (Behaviour b in behaviours.ToArray())
-                if (b.isOn && !b.destroyed) EnsureStarted(b);
+            StartPass();
 
             while (Time.fixedDeltaTime > 0 && nextFixed <= time + 1e-6)
             {
@@ -403,6 +408,7 @@ namespace UnityEngine
             finally { deferDepth--; }
             AwakePass();
             DestroyDue(); // what the new scene's Awake destroyed goes at the end of the loading frame, before any Start
+            StartPass(); // a loaded scene has run Start before any input reaches it
         }
 
         // ---- destruction ----
