@@ -16,6 +16,8 @@ public static class GhostDataHandler {
 	public static Dictionary<string, GhostRecordContainer> SaveCache = new Dictionary<string, GhostRecordContainer>();
 	// Names whose background save is done; the save workers add, Tick raises them on the frame loop.
 	static List<string> savedNames = new List<string>();
+	// The last background save of each name (both sides on the frame loop); a load of that name waits for it.
+	static Dictionary<string, Task> pendingSaves = new Dictionary<string, Task>();
 
 	/// <summary>
 	/// Starts a new game session empty.
@@ -45,11 +47,12 @@ public static class GhostDataHandler {
 	public static void SaveGhostNonBlocking (string _name, GhostRecordContainer _container) {
 		string path = PathOf (_name);
 		string text = Encode (_container);
-		Task.Run (() => {
+		Task save = Task.Run (() => {
 			File.WriteAllText (path, text);
 			lock (savedNames)
 				savedNames.Add (_name);
 		});
+		pendingSaves[_name] = save;
 	}
 
 	public static void Tick () {
@@ -63,10 +66,14 @@ public static class GhostDataHandler {
 	}
 
 	/// <summary>
-	/// Reads a saved or staged file (a desktop also reads the shipped data where it lies) and sets
-	/// the DistCoveredAfterReplaying of its name. Returns null when there is no such file.
+	/// Waits for a background save of the name, then reads a saved or staged file (a desktop also
+	/// reads the shipped data where it lies) and sets the DistCoveredAfterReplaying of its name.
+	/// Returns null when there is no such file.
 	/// </summary>
 	public static GhostReplayContainer LoadGhost (string _name) {
+		Task save;
+		if (pendingSaves.TryGetValue (_name, out save))
+			save.Wait ();
 		string path = PathOf (_name);
 		if (!File.Exists (path))
 			path = Path.Combine (Application.streamingAssetsPath, _name);

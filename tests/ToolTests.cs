@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,14 +32,21 @@ public class ToolTests
 		Application.LoadLevel("RecordingTest");
 		Host.Wait(0.1f);
 		Assert.Contains("Output ={{3,2,1},{2,1,3}", GameRun.Log.ToString()); // rivals slowest first, level by level
-		foreach (string step in new[] { "startRecording", "stopRecording", "saveRecording", "loadRecording" })
-		{
-			if (step == "loadRecording") GameRun.WaitSaved("test");
-			Host.Set("RecordingTest.RecordingTest." + step, "true");
-			Host.Wait(0.5f);
-		}
+		const string bench = "RecordingTest.RecordingTest.";
+		Host.Set(bench + "startRecording", "true");
+		Host.Wait(0.2f);
+		Host.Key("right"); // the arrow key turns the block
+		Host.Wait(0.3f);
+		Host.Set(bench + "stopRecording", "true");
+		Host.Step();
+		// Saved in the background and loaded in the same frame: the load waits for the save.
+		Host.Set(bench + "saveRecording", "true");
+		Host.Set(bench + "loadRecording", "true");
+		Host.Step();
 		Assert.True(File.Exists(Path.Combine(GameRun.DataPath, "test")));
-		Assert.Contains(GhostReplayHandler.recordedObjects, r => r.name == "test");
+		Quaternion[] turns = GhostReplayHandler.recordedObjects.Single(r => r.name == "test").replayCollection[0].rotations;
+		Assert.True(turns.Length > 10);
+		Assert.NotEqual(turns[0], turns[turns.Length - 1]);
 		GameRun.NoErrors();
 	}
 }

@@ -43,7 +43,10 @@ namespace UnityEngine
         public static int touchCount => touchList.Length;
         public static Touch GetTouch(int index) => touchList[index];
         public static bool GetKeyDown(string name) => keysDown.Contains(name.ToLowerInvariant());
-        public static float GetAxis(string axisName) => 0f;
+        // "Horizontal" from the keys down this frame: left/a -1, right/d 1.
+        public static float GetAxis(string axisName) => axisName != "Horizontal" ? 0f
+            : (Held("right") || Held("d") ? 1f : 0f) - (Held("left") || Held("a") ? 1f : 0f);
+        static bool Held(string key) => keysDown.Contains(key);
         public static Vector3 acceleration => accel;
 
         internal static void Clear()
