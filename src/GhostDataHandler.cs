@@ -14,9 +14,8 @@ using System.Threading.Tasks;
 public static class GhostDataHandler {
 
 	public static Dictionary<string, GhostRecordContainer> SaveCache = new Dictionary<string, GhostRecordContainer>();
-	// Names whose background save is done; the save workers add, Tick raises them on the frame loop.
-	static List<string> savedNames = new List<string>();
-	// The last background save of each name (both sides on the frame loop); a load of that name waits for it.
+	// The background saves not yet reported, by name: Tick reports each finished one on the frame
+	// loop, and a load of a name waits for its save.
 	static Dictionary<string, Task> pendingSaves = new Dictionary<string, Task>();
 
 	/// <summary>
@@ -47,22 +46,18 @@ public static class GhostDataHandler {
 	public static void SaveGhostNonBlocking (string _name, GhostRecordContainer _container) {
 		string path = PathOf (_name);
 		string text = Encode (_container);
-		Task save = Task.Run (() => {
-			File.WriteAllText (path, text);
-			lock (savedNames)
-				savedNames.Add (_name);
-		});
-		pendingSaves[_name] = save;
+		pendingSaves[_name] = Task.Run (() => File.WriteAllText (path, text));
 	}
 
 	public static void Tick () {
-		string[] done;
-		lock (savedNames) {
-			done = savedNames.ToArray ();
-			savedNames.Clear ();
+		foreach (string name in new List<string> (pendingSaves.Keys)) {
+			Task save = pendingSaves[name];
+			if (!save.IsCompleted)
+				continue;
+			pendingSaves.Remove (name);
+			if (save.Status == TaskStatus.RanToCompletion)
+				GhostTool.isSaved (name);
 		}
-		foreach (string name in done)
-			GhostTool.isSaved (name);
 	}
 
 	/// <summary>
