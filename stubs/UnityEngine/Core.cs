@@ -582,19 +582,21 @@ namespace UnityEngine
 
         static readonly HashSet<Type> bookkeeping = new HashSet<Type> { typeof(Object), typeof(Component), typeof(object) };
 
-        // Copies the fields Unity would serialize (public or [SerializeField]; not static, readonly or [NonSerialized]).
+        // Copies the fields Unity would serialize.
         internal static void CopyFields(object from, object to, Type type, Dictionary<object, object> map)
         {
             for (Type t = type; t != null && !bookkeeping.Contains(t); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (!Serializable(f.FieldType)) continue;
+                    if (!Serialized(f)) continue;
                     object v = CloneValue(f.GetValue(from), map, 0);
                     f.SetValue(to, v == null && f.FieldType == typeof(string) ? "" : v); // a serialized string is never null
                 }
         }
+
+        // The fields Unity would serialize: public or [SerializeField]; not static, readonly or [NonSerialized].
+        static bool Serialized(FieldInfo f) => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))
+            && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) && Serializable(f.FieldType);
 
         static bool Serializable(Type t)
         {
@@ -627,7 +629,7 @@ namespace UnityEngine
             object copy = Activator.CreateInstance(t, true);
             for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
                 foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) && Serializable(f.FieldType))
+                    if (Serialized(f))
                         f.SetValue(copy, CloneValue(f.GetValue(v), map, depth + 1));
             return copy;
         }
