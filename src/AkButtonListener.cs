@@ -141,7 +141,6 @@ public class AkButtonListener : MonoBehaviour {
 
 				if (Input.GetMouseButtonUp (0)) 
 				{
-					isButtonPressed=0;
 						mouseStatus = 0;
 
 						// OnButtonUp fires only for a button that went through the held state, not
@@ -156,7 +155,7 @@ public class AkButtonListener : MonoBehaviour {
 
 						// A click needs both press and release inside the rect; release elsewhere
 						// only restores the up texture.
-						if (recObj.Contains (new Vector2 (mousePos.x, mousePos.y))) {
+						if (isButtonPressed != 0 && recObj.Contains (new Vector2 (mousePos.x, mousePos.y))) {
 							isSelected = 0;
 								isRecting = 0;
 								OnButtonClicked ();
@@ -165,6 +164,7 @@ public class AkButtonListener : MonoBehaviour {
 								}
 						}
 						isSomeoneSelected=0;
+					isButtonPressed=0;
 				}
 
 				if(mouseStatus==1&&isSomeoneSelected==1)
@@ -199,7 +199,7 @@ public class AkButtonListener : MonoBehaviour {
 						wasSelected=1;
 					PositionBackUp=transform.position;
 					}
-			} else {
+			} else if (isRecting == 0 || isButtonPressed == 0) {
 					if (isSelected == 1) {
 						isSelected = 0;
 						

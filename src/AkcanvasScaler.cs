@@ -144,14 +144,14 @@ public class AkcanvasScaler : MonoBehaviour {
 				// zero stays put.
 				if(rect.anchoredPosition.y>0 )
 				{rect.anchoredPosition=new Vector2(rect.anchoredPosition.x, rect.anchoredPosition.y+topVar);}
-				if(rect.anchoredPosition.y<0 )
+				else if(rect.anchoredPosition.y<0 )
 				{rect.anchoredPosition=new Vector2(rect.anchoredPosition.x, rect.anchoredPosition.y+bottomVar);}
 				
 				break;
 			case UiScaleMode.MatchHeight:
 				if(rect.anchoredPosition.x>0 )
 				{rect.anchoredPosition=new Vector2(rect.anchoredPosition.x+topVar, rect.anchoredPosition.y);}
-				if(rect.anchoredPosition.x<0 )
+				else if(rect.anchoredPosition.x<0 )
 				{rect.anchoredPosition=new Vector2(rect.anchoredPosition.x+bottomVar, rect.anchoredPosition.y);}
 				break;
 			}

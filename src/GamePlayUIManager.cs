@@ -125,6 +125,8 @@ public class GamePlayUIManager: MonoBehaviour{
 
 
 	void Awake (){
+		// A level reloaded after a crash (not entered from the level select) keeps its score and coins.
+		bool reloadedAfterCrash = BikeController.crashed && !ScrollLevel.isComingFromAreaScene;
 		BikeController.crashed = false;
 		// The last GamePlayUIManager to run Awake becomes the shared instance.
 		instance = this;
@@ -211,7 +213,7 @@ public class GamePlayUIManager: MonoBehaviour{
 		
 		// After a crash the score and coins carry over into the checkpoint restart instead of
 		// being reset.
-		if(BikeController.crashed == false)
+		if(!reloadedAfterCrash)
 		{
 			score = 0;
 			coinsCollected = 0;
@@ -804,13 +806,12 @@ public class GamePlayUIManager: MonoBehaviour{
 	{
 		
 		int i  = 0;
-		while(true)
+		while(onReplayAlert.gameObject.activeSelf)
 		{
 			if(i >=0)
 				onReplayAlert.GetChild(0).GetComponent<Text>().text = "Replaying " +dotArray[i];
 			yield return new WaitForSeconds(0.2f);
-			// Cycles through 0 to 3 dots, one step every 0.2 scaled seconds, until the coroutine
-			// is stopped.
+			// Cycles through 0 to 3 dots, one step every 0.2 scaled seconds, while the alert is up.
 			if(++i >= 4)
 				i=0;
 		}

@@ -101,26 +101,25 @@ using UnityEngine.UI;
 
             SetLevelImages();
 
-            // This reopens the page that holds the last chosen level. index is zero-based, while
-            // the ranges below are 1-based, so for example index 12 (level 13) lands on the first
-            // page.
-            if (index <= 12)
+            // This reopens the page that holds the last chosen level. index is zero-based, so for
+            // example index 12 (level 13) lands on the second page.
+            if (index <= 11)
             {
                 transform.localPosition = new Vector3(valOfLevelsSet[0], transform.localPosition.y, transform.localPosition.z);
             }
-            else if (index >= 13 && index <= 24)
+            else if (index >= 12 && index <= 23)
             {
                 transform.localPosition = new Vector3(valOfLevelsSet[1], transform.localPosition.y, transform.localPosition.z);
             }
-            else if (index >= 25 && index <= 36)
+            else if (index >= 24 && index <= 35)
             {
                 transform.localPosition = new Vector3(valOfLevelsSet[2], transform.localPosition.y, transform.localPosition.z);
             }
-            else if (index >= 37 && index <= 48)
+            else if (index >= 36 && index <= 47)
             {
                 transform.localPosition = new Vector3(valOfLevelsSet[3], transform.localPosition.y, transform.localPosition.z);
             }
-            else if (index >= 49 && index <= 60)
+            else if (index >= 48 && index <= 59)
             {
                 transform.localPosition = new Vector3(valOfLevelsSet[4], transform.localPosition.y, transform.localPosition.z);
             }
@@ -153,7 +152,7 @@ using UnityEngine.UI;
 				if(touch.phase == TouchPhase.Stationary)
                         {
 					currentPos = touch.position;
-					if(isPressed && isSetScrollable)
+					if(isPressed && isSetScrollable && !isButtonPressed)
                         {
 						isSetArranged = false;
 						Debug.Log("false");
@@ -164,7 +163,7 @@ using UnityEngine.UI;
 				if(touch.phase == TouchPhase.Moved)
                     {
 					currentPos = touch.position;
-					if(isPressed && isSetScrollable)
+					if(isPressed && isSetScrollable && !isButtonPressed)
                         {
 						isSetArranged = false;
 						Debug.Log("false");						
@@ -188,8 +187,7 @@ using UnityEngine.UI;
 					}				
                  }			
 			
-			// On touch, snapping only happens for the first and last page (val <= 0.5 or val >
-			// 3.5). Middle positions stay where they were released.
+			// On touch, a release snaps to the nearest page, as with the mouse.
 			if(!setsRect.Contains(currentPos) && isPressed )
                 {
 				speed = 0f;
@@ -201,7 +199,13 @@ using UnityEngine.UI;
                         {
 					arrageLevelSet(valOfLevelsSet[0]); 
 				    }				
-				if(val>3.5f)                
+				if(val> 0.5f && val <1.5f)
+					arrageLevelSet(valOfLevelsSet[1]);
+				if(val>=1.5f && val<2.5f)
+					arrageLevelSet(valOfLevelsSet[2]);
+				if(val>=2.5f && val<3.5f)
+					arrageLevelSet(valOfLevelsSet[3]);
+				if(val>=3.5f)                
                     {
 					arrageLevelSet(valOfLevelsSet[4]); 
 				    }			
@@ -250,7 +254,7 @@ using UnityEngine.UI;
 				}
 			}		
 			
-			if(isPressed && isSetScrollable)
+			if(isPressed && isSetScrollable && !isButtonPressed)
                 {
 				currentPos = Input.mousePosition;
 				deltaPos.x = currentPos.x-prevPos.x;

@@ -41,7 +41,6 @@ public class UiSlider: MonoBehaviour
 		// disabled.
 		if(isStartCalled)
 		{
-			isStartCalled = false;
 			PlayerPrefs.SetFloat("accelVal",UiSlider.sliderValue);
 		}
 		else

@@ -2,6 +2,7 @@
 // host's scenes as a player does.
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class MenuTests
@@ -38,6 +39,10 @@ public class MenuTests
 		Host.Set("Sensitivity", "0.8");
 		GameRun.Tap("SoundBack");
 		Assert.False(PlaySound.instance.backgroungMusic.isPlaying);
+		GameRun.Tap("Settings"); // a change made after the panel was closed once is kept too
+		Host.Set("Sensitivity", "0.3");
+		GameRun.Tap("SoundBack");
+		Assert.Equal(0.3f, UiSlider.sliderValue, 3);
 		GameRun.NoErrors();
 
 		ToMenu(keepData: true);
@@ -45,8 +50,34 @@ public class MenuTests
 		GameRun.Tap("Settings");
 		string s = GameRun.Show();
 		Assert.Contains("\"OFF\"", s);
-		Assert.Contains("[Sensitivity] 0.8", s);
-		Assert.Equal(0.8f, UiSlider.sliderValue, 3);
+		Assert.Contains("[Sensitivity] 0.3", s);
+		Assert.Equal(0.3f, UiSlider.sliderValue, 3);
+		GameRun.NoErrors();
+	}
+
+	// A button clicks only for a press that began on it, and shows its held texture while held.
+	[Fact]
+	public void Menu_ButtonClicksOnlyForItsOwnPress_AndStaysHeldWhileHeld()
+	{
+		ToMenu();
+		Host.Press("Settings");
+		Host.Release("MoreApps");
+		Assert.Empty(Urls());
+
+		var button = new GameObject("HoldMe");
+		button.AddComponent<RectTransform>().sizeDelta = new Vector2(160, 60);
+		button.transform.position = new Vector3(200, 500, 0);
+		var image = button.AddComponent<RawImage>();
+		image.texture = new Texture2D(4, 4);
+		var held = new Texture2D(4, 4);
+		button.AddComponent<AkButtonResponder>().heldTexture = held;
+		Host.Wire(button, () => { });
+		Host.Step();
+		Host.Press("HoldMe");
+		for (int i = 0; i < 30; i++, Host.Step())
+			Assert.Same(held, image.texture);
+		Host.Release("HoldMe");
+		Assert.NotSame(held, image.texture);
 		GameRun.NoErrors();
 	}
 
@@ -115,6 +146,31 @@ public class MenuTests
 		s = GameRun.Show();
 		Assert.Contains("[Level13]", s);
 		Assert.DoesNotContain("[Level12]", s);
+		GameRun.NoErrors();
+	}
+
+	// A swipe made while an arrow still slides the list, or a touch released on a middle page,
+	// leaves the list on a page where level taps work.
+	[Fact]
+	public void LevelSelect_TapsWorkAfterASwipeDuringAPageTurnOrATouchOnAMiddlePage()
+	{
+		ToMenu();
+		GameRun.Tap("Play");
+		Host.Tap("Right");
+		Host.Wait(0.3f);
+		Host.Swipe(-300);
+		Host.Wait(1);
+		GameRun.Tap("Level13");
+		Assert.Contains("\"Level Locked\"", GameRun.Show());
+		GameRun.Tap("AlertOK");
+
+		ScrollLevel.instance.mobile = true;
+		Host.Press("Level14");
+		Host.Wait(0.2f);
+		Host.Release("Level14");
+		Host.Wait(1);
+		GameRun.Tap("Level15");
+		Assert.Contains("\"Level Locked\"", GameRun.Show());
 		GameRun.NoErrors();
 	}
 

@@ -187,6 +187,32 @@ public class RaceTests
 		GameRun.NoErrors();
 	}
 
+	// A restart from the lose screen reloads the level with the coins carried over, and the race
+	// after it is won as any other.
+	[Fact]
+	public void RestartAfterACrashKeepsTheCoins()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		Host.Press("Accelerate");
+		Host.Wait(6);
+		Host.Release("Accelerate");
+		Host.Press("Right");
+		for (int i = 0; i < 30 && !BikeController.crashed; i++) Host.Wait(0.1f);
+		Host.Release("Right");
+		Host.Wait(2);
+		int coins = GamePlayUIManager.coinsCollected;
+		Assert.True(coins > 0);
+
+		GameRun.Tap("LoseRestart");
+		Host.Wait(3);
+		GameRun.Tap("HelpScreen");
+		Assert.Contains("\"" + coins + "/6\"", GameRun.Show());
+		RideToFinish();
+		Assert.Contains("\"You Won !\"", GameRun.Show());
+		GameRun.NoErrors();
+	}
+
 	// The win screen reads the level after the current one: on the last level too.
 	[Fact]
 	public void LastLevelWinShowsTheWinScreen()
