@@ -87,9 +87,13 @@ public class AnimationHandlingReplay : MonoBehaviour {
 				Mathf.Lerp (0f, inputSteer, Time.deltaTime * 60f);
 				
 		
+			// The lean states exist only when leftRightAnimation set them up in Start.
+			if (leftRightAnimation)
+			{
 				leanLeft.normalizedTime = -inputSteer;
 			 
 					leanRight.normalizedTime = inputSteer;
+			}
 	}
 
 }

@@ -221,7 +221,8 @@ public class GhostTool : MonoBehaviour
                     {
                         string intInString = string.Empty;
                         // Only the last character of the name is examined. A name ending in 2
-                        // gives opponent 2. A name without a trailing digit keeps 0.
+                        // gives opponent 2. Any other name, without a trailing digit from 1 to 3,
+                        // takes opponent 3, as it takes the third material below.
                         for (int i = selected.name.Length - 1; i < selected.name.Length; i++)
                         {
                             if (char.IsDigit(selected.name[i]))
@@ -232,6 +233,10 @@ public class GhostTool : MonoBehaviour
                         if (intInString.Length > 0)
                         {
                             _oppNum = int.Parse(intInString);
+                        }
+                        if (_oppNum < 1 || _oppNum > ReplayComponents.instance._opponentIcon.Length)
+                        {
+                            _oppNum = ReplayComponents.instance._opponentIcon.Length;
                         }
                     }
                     int totalReplayLength = selected.replayCollection.Count;

@@ -156,7 +156,10 @@ public class ReplayComponents : MonoBehaviour
 			// The tag lets other code tell the player's replay character from an opponent's.
 			animationCharacters[i].gameObject.tag = i==0?"Player":"Opponent";
 			}
-			// Hides the prefab source, not the copy that was just made.
+		}
+		// Hides the prefab source once every copy is made, so no copy is cloned from a hidden one.
+		if(IsAnimCharacterPresent)
+		{
 			animationCharacter.transform.gameObject.SetActive(false);
 		}
 
@@ -168,11 +171,11 @@ public class ReplayComponents : MonoBehaviour
 	private void OnPlayerReplayStarted ()
 	{
 				for (int i=0; i<TOTAL_OPPONENTS+1; i++) {
-			particlesSmoke[i].transform.parent = null;
 						// A destroyed smoke effect is replaced so the slot is never left empty.
 						if (particlesSmoke [i] == null) {
 								particlesSmoke [i] = Instantiate (particleSystemPrefab, new Vector3 (0, 0, 0), particleSystemPrefab.transform.localRotation) as ParticleSystem;
 						}
+			particlesSmoke[i].transform.parent = null;
 			blastEffects[i].parent = null;
 			if(IsAnimCharacterPresent)
 			{

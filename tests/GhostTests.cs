@@ -192,4 +192,40 @@ public class GhostTests
 		Assert.Null(Ghost(name));
 		GameRun.NoErrors();
 	}
+
+	// A recorded run whose name carries no rival number replays as the third rival.
+	[Fact]
+	public void RunWithoutARivalNumberReplaysAsTheThirdRival()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		RecordThroughACrash();
+		GhostTool.instance.startReplaying(GhostTool.instance.loadReplay("test"));
+		Host.Wait(1);
+		Assert.True(Ghost("test").activeInHierarchy);
+		Assert.Equal(Ghost("test").transform, ReplayComponents.instance._opponentIcon[2].GetComponent<FollowOpponentPosition>().target);
+		GameRun.NoErrors();
+	}
+
+	// Replay riders made with the lean flag off (set on the rider prefab, then the level
+	// restarted) ride along without leaning.
+	[Fact]
+	public void ReplayRidersWithoutLeansRideAlong()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		var rider = ReplayComponents.instance.animationCharacter.GetComponent<FollowBodyInReplay>().animationCharacter.GetComponent<AnimationHandlingReplay>();
+		rider.leftRightAnimation = false;
+		try
+		{
+			GameRun.Tap("Pause", "PauseRestart", "HelpScreen");
+			Host.Wait(3);
+			Assert.Equal(Ghost("Level_1_1").transform.position.x, ReplayComponents.instance.animationCharacters[1].transform.position.x, 1);
+			GameRun.NoErrors();
+		}
+		finally
+		{
+			rider.leftRightAnimation = true;
+		}
+	}
 }
