@@ -51,11 +51,11 @@ public class KeyLock : MonoBehaviour {
 
 	void Update(){
 
-		// Stops this object's tweens once the bike has crashed. iTween.Count() counts tweens
+		// Stops the lock's tweens once the bike has crashed. iTween.Count() counts tweens
 		// scene-wide.
-		if(BikeController.crashed && GetComponent<iTween>() != null){
+		if(BikeController.crashed && _lock.GetComponent<iTween>() != null){
 			if(iTween.Count() > 0 ){
-				iTween.Stop(gameObject);
+				iTween.Stop(_lock.gameObject);
 			}
 		}
 
@@ -75,6 +75,7 @@ public class KeyLock : MonoBehaviour {
 				// them.
 				if(!isRegisterToResetForReplay)
 				{
+					other.GetComponent<ReplayTrigger>().OnRestartFromCP_replay -= ReSetMe;
 					other.GetComponent<ReplayTrigger>().OnRestartFromCP_replay += ReSetMe;
 					isRegisterToResetForReplay = true;
 				}
@@ -85,6 +86,7 @@ public class KeyLock : MonoBehaviour {
 
 					if(!isRegisterToResetForRecord){
 					isRegisterToResetForRecord = true;
+					other.transform.root.GetComponent<BikeController>().OnRestartFromCP_Record -= ReSetMe;
 					other.transform.root.GetComponent<BikeController>().OnRestartFromCP_Record += ReSetMe;
 					}
 			}
@@ -166,15 +168,17 @@ public class KeyLock : MonoBehaviour {
 		
 		// Waits delay seconds, then tweens the lock linearly in local space over duration.
 		yield return new WaitForSeconds(delay);
-		// If ReSetMe ran during the delay, any tween on the lock is stopped before the new move
-		// starts.
+		// If ReSetMe ran during the delay, any tween on the lock is stopped and the lock stays
+		// where the reset put it.
 		if(resetFlag ==1){			
 			iTween.Stop(_lock.gameObject);
+			yield break;
 		}
 		iTween.MoveTo(_lock.gameObject, iTween.Hash("position",targetPos,"time",duration,"easeType",iTween.EaseType.linear,"isLocal",true));		
 	}
 	void OnDestroy()
 	{
 		GamePlayUIManager.instance.OnRestartFromCheckPoint -= OnRestartFromCheckPoint;
+		RecordingManager.instance.OnPlayerReplayStarted -= OnPlayerReplayStarted;
 	}
 }

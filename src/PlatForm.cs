@@ -148,6 +148,9 @@ public class PlatForm : MonoBehaviour
 
 	public void ReSetPlatForm()
 	{
+		// Ends the running MoveForward/MoveBack loop; the next boarding starts it again.
+		iTween.Stop(base.gameObject);
+		base.StopAllCoroutines();
 		base.transform.position = this.actualPosition;
 		base.transform.tag = "platform";
 		this.firstTimeFlag = 0;

@@ -41,6 +41,11 @@ public class ResetMe : MonoBehaviour
 		yield break;
 	}
 
+	private void OnDestroy()
+	{
+		GamePlayUIManager.instance.OnRestartFromCheckPoint -= new GamePlayUIManager.RestartFromCheckPointEH(this.OnRestartFromCheckPoint);
+	}
+
 	private Vector3 actualPos;
 
 	private Vector3 actualRotation;

@@ -187,6 +187,45 @@ public class RaceTests
 		GameRun.NoErrors();
 	}
 
+	// A crash while the tween platform waits at its far end, with the barrel gone: after the
+	// checkpoint restart the platform waits for a rider, and the gone barrel is not reset.
+	[Fact]
+	public void CheckpointRestartStopsThePlatformAndSkipsTheGoneBarrel()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		Object.Destroy(Host.Find("Barrel"));
+		Host.Press("Accelerate");
+		Host.Wait(8);
+		Host.Release("Accelerate");
+		Host.Press("Right");
+		for (int i = 0; i < 30 && !BikeController.crashed; i++) Host.Wait(0.1f);
+		Host.Release("Right");
+		Host.Wait(2);
+		GameRun.Tap("RestartCheckpoint");
+		for (int i = 0; i < 12; i++)
+		{
+			Host.Wait(1);
+			Assert.Equal(35f, Host.Find("PlatForm").transform.position.x, 2);
+		}
+		GameRun.NoErrors();
+	}
+
+	// A replay started (RecordingManager's loadPlr) while the key's move waits: the lock stays back.
+	[Fact]
+	public void ReplayStartedDuringTheKeysDelayLeavesTheLockBack()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		Host.Press("Accelerate");
+		for (int i = 0; i < 60 * 10 && Host.Find("Key").tag == "key"; i++) Host.Step();
+		Host.Set("RecordingManager.RecordingManager.loadPlr", "true");
+		Host.Wait(2);
+		Assert.Equal(2f, Host.Find("Lock").transform.position.y, 2);
+		Assert.Equal("key", Host.Find("Key").tag);
+		GameRun.NoErrors();
+	}
+
 	// The win screen reads the level after the current one: on the last level too.
 	[Fact]
 	public void LastLevelWinShowsTheWinScreen()
