@@ -49,11 +49,13 @@ public class MovingPlatform : MonoBehaviour
 			if (other.GetComponent<ReplayTrigger>() != null && !this.isRegisterToResetForReplay)
 			{
 				this.isRegisterToResetForReplay = true;
+				other.GetComponent<ReplayTrigger>().OnRestartFromCP_replay -= new ReplayTrigger.OnRestartFromCP_Replay(this.ReSetPlatForm);
 				other.GetComponent<ReplayTrigger>().OnRestartFromCP_replay += new ReplayTrigger.OnRestartFromCP_Replay(this.ReSetPlatForm);
 			}
 			if (other.transform.root.GetComponent<BikeController>() != null && !this.isRegisterToResetForRecord)
 			{
 				this.isRegisterToResetForRecord = true;
+				other.transform.root.GetComponent<BikeController>().OnRestartFromCP_Record -= new BikeController.RestartFromCP_Record(this.ReSetPlatForm);
 				other.transform.root.GetComponent<BikeController>().OnRestartFromCP_Record += new BikeController.RestartFromCP_Record(this.ReSetPlatForm);
 			}
 			if (other.transform.root.GetComponent<BikeController>() != null)

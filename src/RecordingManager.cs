@@ -242,8 +242,8 @@ public class RecordingManager : MonoBehaviour {
 		if(loadPlr){
 			loadPlr = false;
 			ShowPlayerReplay();
-			// Loads a hardcoded file name, whatever selectedLevel is.
-			LoadReplaying("Level_1_1");
+			// Loads this level's first rival file.
+			LoadReplaying(_opponents_FileName[0]);
 		}
 	}
 

@@ -36,6 +36,8 @@ using UnityEngine;
 			parentName = transform.parent.name;
 			transparentMaterial = GetComponent<Renderer>().material;
 			duration = 0.5f;
+			// The racer starts opaque, so the first overlap fades it from 1.
+			alphaValue = 1f;
 			playerCarMaterials = new Material[RecordingManager.instance.targets.Length];
 			oppMaterials = new Material[RecordingManager.instance.targets.Length];
 		}
