@@ -226,8 +226,9 @@ public class AppPromoCanvas : MonoBehaviour
 
 
 
-                        // Schedules the next banner; yield break prevents the retry path below
-                        // from also running.
+                        // Schedules the next banner, free to place it; yield break prevents the
+                        // retry path below from also running.
+                        isAdShowing = false;
                         StartCoroutine(changeAD(AppPromoTransform.ShowAdNumber, AppPromoTransform.changeAdAfterSecondsStatic, adTransform));
                         StartCoroutine(AppPromoTransform.appPromoFramesStatic[index].gameObject.GetComponentInChildren<AppPromoButton>().IncreaseImpressionCount());
                         yield break;
@@ -236,12 +237,13 @@ public class AppPromoCanvas : MonoBehaviour
                 // No texture yet: start the download and check again after one second.
                 AppPromoButton appPromoButton = AppPromoTransform.appPromoFramesStatic[index].gameObject.GetComponentInChildren<AppPromoButton>();
                 StartCoroutine(appPromoButton.GetTexture(appPromoButton.imageURL, appPromoButton.PromoAppDetailsIndex1));
-                // This retry and the one below keep isAdShowing set to true, so each one returns
-                // without placing a banner.
+                // This retry and the one below clear isAdShowing, so each one may place a banner.
+                isAdShowing = false;
                 StartCoroutine(changeAD(AppPromoTransform.ShowAdNumber, 1, adTransform));
             }
             else
             {
+                isAdShowing = false;
                 StartCoroutine(changeAD(AppPromoTransform.ShowAdNumber, 1, adTransform));
             }
         }

@@ -259,4 +259,25 @@ public class MenuTests
 			PromoServer.PointGameAt();
 		}
 	}
+
+	#region Issue 17: promo banners and interstitials
+
+	[Fact]
+	public void Ads_PromoBannerOnThePauseScreenRotates()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		GameRun.Tap("Pause");
+		string first = PromoShown();
+		Assert.NotNull(first);
+		int impressions = PromoServer.Impressions;
+		Host.Wait(6);
+		string next = PromoShown();
+		Assert.NotNull(next);
+		Assert.NotEqual(first, next);
+		Assert.True(PromoServer.Impressions > impressions);
+		GameRun.NoErrors();
+	}
+
+	#endregion
 }
