@@ -177,6 +177,9 @@ public class GoogleMobileAdsHandler : MonoBehaviour
     {
         if (interstitial == null || !interstitial.IsLoaded())
         {
+            // One not loaded is destroyed before it is replaced, so its handlers no longer run.
+            if (interstitial != null)
+                interstitial.Destroy();
             interstitial = new InterstitialAd(instertialAdId);
 
             SubscribeToInterstitalAd();
@@ -188,12 +191,12 @@ public class GoogleMobileAdsHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// With no interstitial object, the closed event is raised at once so that callers waiting for
+    /// With no loaded interstitial, the closed event is raised at once so that callers waiting for
     /// the ad to close still continue.
     /// </summary>
     public void ShowInstertialAd()
     {
-        if (interstitial != null)
+        if (interstitial != null && interstitial.IsLoaded())
         {
             interstitial.Show();
         }

@@ -127,4 +127,17 @@ public class PurchaseTests
 		Assert.Contains("[Accelerate]", GameRun.Show());
 		GameRun.NoErrors();
 	}
+
+	[Fact]
+	public void Interstitial_AskedForRightAfterOneClosed_StillReportsClosed()
+	{
+		GameRun.Start();
+		GameRun.ToRace();
+		GameRun.Tap("Pause");
+		Assert.Contains("[ads] interstitial shown", Log); // and closed
+		int from = Log.Length;
+		JCBridge.LaunchAdInterstitial();
+		Assert.Contains("Not >>>>Loading", Log.Substring(from));
+		GameRun.NoErrors();
+	}
 }
