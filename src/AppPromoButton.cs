@@ -36,7 +36,7 @@ public class AppPromoButton : MonoBehaviour
     private string savedURLPlayerPref = "savedURLPlayerPref";
     public bool isPortrait = false;
 
-    private Transform currentTransform;
+    private Vector3 currentPosition;
     public string imageURL;
     public int PromoAppDetailsIndex1;
     static string IsDeviceRegistered = "IsDeviceRegistered";
@@ -83,9 +83,8 @@ public class AppPromoButton : MonoBehaviour
             portraitButton.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(transform.parent.GetComponent<RectTransform>().sizeDelta.x - transform.parent.GetComponent<RectTransform>().sizeDelta.x / 3, transform.parent.GetComponent<RectTransform>().sizeDelta.y);
             LandScapeButton.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(transform.parent.GetComponent<RectTransform>().sizeDelta.x, transform.parent.GetComponent<RectTransform>().sizeDelta.y - transform.parent.GetComponent<RectTransform>().sizeDelta.y / 3);
 
-            // This stores a reference to the Transform, not a copy of its position. Once line 84
-            // runs, currentTransform.position is already the off-screen value.
-            currentTransform = gameObject.transform;
+            // A copy of the position, kept while the banner is parked below.
+            currentPosition = gameObject.transform.position;
             // Parks the banner far off screen until its texture arrives. GetTexture restores the
             // position saved here for still images.
             gameObject.transform.position = new Vector3(3453, 3453, 3455);
@@ -158,7 +157,7 @@ public class AppPromoButton : MonoBehaviour
                 RimagePortrait.gameObject.SetActive(true);                                        // for png, jpeg, jpg image
                 RimagePortrait.texture = myTexture;
                 RimageLandScape.texture = myTexture;
-                this.gameObject.transform.position = currentTransform.position;
+                this.gameObject.transform.position = currentPosition;
                 if (!isPortrait)
                 {
                     portraitButton.SetActive(false);
@@ -363,8 +362,8 @@ public class AppPromoButton : MonoBehaviour
                 {
                     int itemIndex = 0;
                     // Removing from a copy while iterating the old array keeps the foreach valid.
-                    // After the first removal, itemIndex no longer matches positions in the new
-                    // array, so a second "\n" entry would remove the wrong item.
+                    // itemIndex steps back with each removal, so it keeps matching positions in
+                    // the new array.
                     foreach (var item in splittedAppIDsArray)
                     {
                         if (item == "\n")
@@ -372,6 +371,7 @@ public class AppPromoButton : MonoBehaviour
                             List<string> tempList = new List<string>(splittedAppIDsArray);
                             tempList.RemoveAt(itemIndex);
                             splittedAppIDsArray = tempList.ToArray();
+                            itemIndex--;
                         }
                         itemIndex++;
                         print(item);
@@ -381,10 +381,9 @@ public class AppPromoButton : MonoBehaviour
 
             if (splittedAppIDsArray.Length != 0)
             {
-                // Random.Range with int arguments excludes the upper bound, so the last entry of
-                // splittedAppIDsArray is never picked while more than one remains. With three IDs,
-                // randomIndex is 0 or 1. With a single ID, Range(0, 0) returns 0.
-                int randomIndex = UnityEngine.Random.Range(0, splittedAppIDsArray.Length - 1);
+                // Random.Range with int arguments excludes the upper bound, so any entry of
+                // splittedAppIDsArray may be picked. With three IDs, randomIndex is 0, 1 or 2.
+                int randomIndex = UnityEngine.Random.Range(0, splittedAppIDsArray.Length);
                 ClickedAppID = splittedAppIDsArray[randomIndex];
 
                 // The chosen ID is removed so the next call on this static list picks a different
@@ -397,8 +396,9 @@ public class AppPromoButton : MonoBehaviour
                     splittedAppIDsArray = tempList.ToArray();
                 }
 
+                // The orientation is known before the image arrives, so GetTexture lays it out right.
+                yield return StartCoroutine(GetOrientation(ClickedAppID.Replace(".", "_DOT_"), adNumber));
                 StartCoroutine(GetImageURL(ClickedAppID.Replace(".", "_DOT_"), adNumber));
-                StartCoroutine(GetOrientation(ClickedAppID.Replace(".", "_DOT_"), adNumber));
 
                 resultString = ClickedAppID.Replace(".", "_DOT_");
                 resultString = BaseUrlForApp + resultString.Replace("_DOT_", ".");
