@@ -200,8 +200,10 @@ public class AppPromoTransform : MonoBehaviour
 					StartCoroutine (appPromo.GetTexture (appPromo.imageURL, appPromo.PromoAppDetailsIndex1));
 					StartCoroutine(changeAD(ShowAdNumber,0));
 				}
-			} else {
-				// The canvas is inactive, so try again after the normal interval.
+			} else if (!showingAds) {
+				// The canvas is inactive, so try again after the normal interval; like the branch
+				// above, only the first event starts a changeAD chain.
+				showingAds = true;
 				StartCoroutine(changeAD(ShowAdNumber,changeAdAfterSeconds));
 			}
 		}
