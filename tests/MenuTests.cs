@@ -260,7 +260,7 @@ public class MenuTests
 		}
 	}
 
-	#region Issue 17: promo banners and interstitials
+	#region Issue 17: promo banners
 
 	[Fact]
 	public void Ads_PromoBannerOnThePauseScreenRotates()
