@@ -316,8 +316,7 @@ public class MenuTests
 		}
 	}
 
-	#region Issue 17: promo banners
-
+	// The race screens' promo banner rotates too, once its first banner is placed.
 	[Fact]
 	public void Ads_PromoBannerOnThePauseScreenRotates()
 	{
@@ -334,6 +333,4 @@ public class MenuTests
 		Assert.True(PromoServer.Impressions > impressions);
 		GameRun.NoErrors();
 	}
-
-	#endregion
 }

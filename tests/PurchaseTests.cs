@@ -128,6 +128,8 @@ public class PurchaseTests
 		GameRun.NoErrors();
 	}
 
+	// An interstitial asked for before the next one has loaded reports closed at once, so the
+	// screen waiting for it goes on.
 	[Fact]
 	public void Interstitial_AskedForRightAfterOneClosed_StillReportsClosed()
 	{
