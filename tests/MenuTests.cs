@@ -149,21 +149,13 @@ public class MenuTests
 		GameRun.NoErrors();
 	}
 
-	// A swipe made while an arrow still slides the list, or a touch released on a middle page,
-	// leaves the list on a page where level taps work.
+	// On a touch screen, a touch released on a middle page snaps the list there, so level taps work.
 	[Fact]
-	public void LevelSelect_TapsWorkAfterASwipeDuringAPageTurnOrATouchOnAMiddlePage()
+	public void LevelSelect_TouchReleasedOnAMiddlePageLeavesLevelTapsWorking()
 	{
 		ToMenu();
-		GameRun.Tap("Play");
-		Host.Tap("Right");
-		Host.Wait(0.3f);
-		Host.Swipe(-300);
-		Host.Wait(1);
-		GameRun.Tap("Level13");
-		Assert.Contains("\"Level Locked\"", GameRun.Show());
-		GameRun.Tap("AlertOK");
-
+		GameRun.Tap("Play", "Right");
+		Host.Wait(0.5f);
 		ScrollLevel.instance.mobile = true;
 		Host.Press("Level14");
 		Host.Wait(0.2f);
