@@ -8,7 +8,7 @@ public class BikeTests
 {
 	static Transform Body => RaceTests.Body;
 
-	static void LeanUntilCrashed()
+	internal static void LeanUntilCrashed()
 	{
 		Host.Press("Right");
 		for (int i = 0; i < 30 && !BikeController.crashed; i++) Host.Wait(0.1f);

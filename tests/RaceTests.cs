@@ -167,9 +167,7 @@ public class RaceTests
 		Host.Find("Barrel").transform.position = new Vector3(62, 3, 0);
 		Assert.True(Host.Find("Lock").transform.position.y > 2.5f);
 		Assert.Equal("ignore", Host.Find("RollingWheel").tag);
-		Host.Press("Right");
-		for (int i = 0; i < 30 && !BikeController.crashed; i++) Host.Wait(0.1f);
-		Host.Release("Right");
+		BikeTests.LeanUntilCrashed();
 		Host.Wait(2);
 		Assert.Contains("\"You Crashed !\"", GameRun.Show());
 
@@ -197,9 +195,7 @@ public class RaceTests
 		Host.Press("Accelerate");
 		Host.Wait(6);
 		Host.Release("Accelerate");
-		Host.Press("Right");
-		for (int i = 0; i < 30 && !BikeController.crashed; i++) Host.Wait(0.1f);
-		Host.Release("Right");
+		BikeTests.LeanUntilCrashed();
 		Host.Wait(2);
 		int coins = GamePlayUIManager.coinsCollected;
 		Assert.True(coins > 0);
@@ -224,9 +220,7 @@ public class RaceTests
 		Host.Press("Accelerate");
 		Host.Wait(8);
 		Host.Release("Accelerate");
-		Host.Press("Right");
-		for (int i = 0; i < 30 && !BikeController.crashed; i++) Host.Wait(0.1f);
-		Host.Release("Right");
+		BikeTests.LeanUntilCrashed();
 		Host.Wait(2);
 		GameRun.Tap("RestartCheckpoint");
 		for (int i = 0; i < 12; i++)
