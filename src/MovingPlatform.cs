@@ -11,15 +11,15 @@ public class MovingPlatform : MonoBehaviour
 	{
 		// Local position is saved so ReSetPlatForm can put the platform back at its starting
 		// point.
-		this.actualPosition = base.transform.localPosition;
-		this.direction = 0;
-		this.prevDir = this.direction;
-		this.rigidbody = base.GetComponent<Rigidbody>();
-		this.dir = (this.target.position - base.transform.position).normalized;
-		GamePlayUIManager.instance.OnRestartFromCheckPoint += new GamePlayUIManager.RestartFromCheckPointEH(this.OnRestartFromCheckPoint);
-		RecordingManager.instance.OnPlayerReplayStarted += new RecordingManager.PlayerReplayStartEH(this.OnPlayerReplayStarted);
-		this.triggerCount = 0;
-		this.replayflag = 0;
+		actualPosition = transform.localPosition;
+		direction = 0;
+		prevDir = direction;
+		rigidbody = GetComponent<Rigidbody>();
+		dir = (target.position - transform.position).normalized;
+		GamePlayUIManager.instance.OnRestartFromCheckPoint += OnRestartFromCheckPoint;
+		RecordingManager.instance.OnPlayerReplayStarted += OnPlayerReplayStarted;
+		triggerCount = 0;
+		replayflag = 0;
 	}
 
 	private void FixedUpdate()
@@ -27,14 +27,14 @@ public class MovingPlatform : MonoBehaviour
 		// direction is 1 toward the target, -1 back, or 0 while waiting; at 0 the body is not
 		// moved. In FixedUpdate, Time.deltaTime is the fixed step, so speedPf (1,0,0) at a 0.02 s
 		// step moves 0.02 units per step, or 1 unit/s.
-		if (this.direction == 1)
+		if (direction == 1)
 		{
-			this.rigidbody.MovePosition(this.rigidbody.position + this.speedPf * Time.deltaTime);
+			rigidbody.MovePosition(rigidbody.position + speedPf * Time.deltaTime);
 			return;
 		}
-		if (this.direction == -1)
+		if (direction == -1)
 		{
-			this.rigidbody.MovePosition(this.rigidbody.position - this.speedPf * Time.deltaTime);
+			rigidbody.MovePosition(rigidbody.position - speedPf * Time.deltaTime);
 		}
 	}
 
@@ -42,21 +42,21 @@ public class MovingPlatform : MonoBehaviour
 	{
 		// The "platform" tag arms the platform for its first rider. Removing it keeps later
 		// entries from registering handlers or starting again until ReSetPlatForm puts it back.
-		if (base.transform.tag == "platform" && (other.tag == "Player" || other.tag == "Opponent"))
+		if (transform.tag == "platform" && (other.tag == "Player" || other.tag == "Opponent"))
 		{
-			base.transform.tag = "Untagged";
-			this.replayflag = 0;
-			if (other.GetComponent<ReplayTrigger>() != null && !this.isRegisterToResetForReplay)
+			transform.tag = "Untagged";
+			replayflag = 0;
+			if (other.GetComponent<ReplayTrigger>() != null && !isRegisterToResetForReplay)
 			{
-				this.isRegisterToResetForReplay = true;
-				other.GetComponent<ReplayTrigger>().OnRestartFromCP_replay -= new ReplayTrigger.OnRestartFromCP_Replay(this.ReSetPlatForm);
-				other.GetComponent<ReplayTrigger>().OnRestartFromCP_replay += new ReplayTrigger.OnRestartFromCP_Replay(this.ReSetPlatForm);
+				isRegisterToResetForReplay = true;
+				other.GetComponent<ReplayTrigger>().OnRestartFromCP_replay -= ReSetPlatForm;
+				other.GetComponent<ReplayTrigger>().OnRestartFromCP_replay += ReSetPlatForm;
 			}
-			if (other.transform.root.GetComponent<BikeController>() != null && !this.isRegisterToResetForRecord)
+			if (other.transform.root.GetComponent<BikeController>() != null && !isRegisterToResetForRecord)
 			{
-				this.isRegisterToResetForRecord = true;
-				other.transform.root.GetComponent<BikeController>().OnRestartFromCP_Record -= new BikeController.RestartFromCP_Record(this.ReSetPlatForm);
-				other.transform.root.GetComponent<BikeController>().OnRestartFromCP_Record += new BikeController.RestartFromCP_Record(this.ReSetPlatForm);
+				isRegisterToResetForRecord = true;
+				other.transform.root.GetComponent<BikeController>().OnRestartFromCP_Record -= ReSetPlatForm;
+				other.transform.root.GetComponent<BikeController>().OnRestartFromCP_Record += ReSetPlatForm;
 			}
 			if (other.transform.root.GetComponent<BikeController>() != null)
 			{
@@ -64,23 +64,23 @@ public class MovingPlatform : MonoBehaviour
 			}
 			// Only the very first boarding starts the cycle. After that, the start/end markers
 			// keep it going.
-			if (this.triggerCount == 0)
+			if (triggerCount == 0)
 			{
-				base.StartCoroutine(this.MoveToTargetPos(1));
+				StartCoroutine(MoveToTargetPos(1));
 			}
 		}
 		// direction is set to 0 before the wait, so the platform holds still. The direction != 0
 		// check stops a marker touched during the wait from starting a second coroutine.
-		if (other.tag == "end" && this.triggerCount != 0 && this.direction != 0)
+		if (other.tag == "end" && triggerCount != 0 && direction != 0)
 		{
 			print("ChangeDir---Left");
-			this.direction = 0;
-			base.StartCoroutine(this.MoveToTargetPos(-1));
+			direction = 0;
+			StartCoroutine(MoveToTargetPos(-1));
 		}
-		if (other.tag == "start" && this.triggerCount != 0 && this.direction != 0)
+		if (other.tag == "start" && triggerCount != 0 && direction != 0)
 		{
-			this.direction = 0;
-			base.StartCoroutine(this.MoveToTargetPos(1));
+			direction = 0;
+			StartCoroutine(MoveToTargetPos(1));
 		}
 	}
 
@@ -97,7 +97,7 @@ public class MovingPlatform : MonoBehaviour
 	{
 		if (other.GetComponent<ReplayBodyCollision>() != null)
 		{
-			other.GetComponent<ReplayBodyCollision>().platformReference = base.transform;
+			other.GetComponent<ReplayBodyCollision>().platformReference = transform;
 		}
 		if ((other.tag == "Player" || other.tag == "Opponent") && other.transform.root.GetComponent<BikeController>() != null)
 		{
@@ -110,60 +110,59 @@ public class MovingPlatform : MonoBehaviour
 		float time = 0f;
 		// Wait before moving. With delay 1, a platform rising (speedPf.y > 0) waits 1 s before
 		// going out and 3 s before coming back; any other platform waits 1 s and 2 s.
-		if (this.speedPf.y > 0f)
+		if (speedPf.y > 0f)
 		{
 			if (dir == 1)
 			{
-				time = this.delay;
+				time = delay;
 			}
 			else
 			{
-				time = this.delay * 3f;
+				time = delay * 3f;
 			}
 		}
 		else if (dir == 1)
 		{
-			time = this.delay;
+			time = delay;
 		}
 		else
 		{
-			time = this.delay * 2f;
+			time = delay * 2f;
 		}
 		// Calls alternate forward and back, so the count is odd before each forward leg and even
 		// before each return. The go sign shows only while waiting to return.
-		this.triggerCount++;
-		if (dir == -1 && this.triggerCount % 2 == 0)
+		triggerCount++;
+		if (dir == -1 && triggerCount % 2 == 0)
 		{
-			if (this.goTexture != null)
+			if (goTexture != null)
 			{
-				for (int i = 0; i < this.stopRenderer.Length; i++)
+				for (int i = 0; i < stopRenderer.Length; i++)
 				{
-					this.stopRenderer[i].GetComponent<Renderer>().material.mainTexture = this.goTexture;
+					stopRenderer[i].GetComponent<Renderer>().material.mainTexture = goTexture;
 				}
 			}
 		}
-		else if (this.stopTexture != null)
+		else if (stopTexture != null)
 		{
-			for (int j = 0; j < this.stopRenderer.Length; j++)
+			for (int j = 0; j < stopRenderer.Length; j++)
 			{
-				this.stopRenderer[j].GetComponent<Renderer>().material.mainTexture = this.stopTexture;
+				stopRenderer[j].GetComponent<Renderer>().material.mainTexture = stopTexture;
 			}
 		}
 		yield return new WaitForSeconds(time);
 		// A reset during the wait sets replayflag, so this pending move is dropped and the
 		// platform stays at its start until a rider boards again.
-		if (this.replayflag == 0)
+		if (replayflag == 0)
 		{
-			this.direction = dir;
+			direction = dir;
 		}
-		if (this.stopTexture != null)
+		if (stopTexture != null)
 		{
-			for (int k = 0; k < this.stopRenderer.Length; k++)
+			for (int k = 0; k < stopRenderer.Length; k++)
 			{
-				this.stopRenderer[k].GetComponent<Renderer>().material.mainTexture = this.stopTexture;
+				stopRenderer[k].GetComponent<Renderer>().material.mainTexture = stopTexture;
 			}
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -172,24 +171,24 @@ public class MovingPlatform : MonoBehaviour
 	/// </summary>
 	public void ReSetPlatForm()
 	{
-		this.direction = 0;
-		base.transform.localPosition = this.actualPosition;
-		base.transform.tag = "platform";
-		this.triggerCount = 0;
-		this.isRegisterToResetForReplay = false;
-		this.isRegisterToResetForRecord = false;
-		this.prevDir = this.direction;
-		this.replayflag = 1;
+		direction = 0;
+		transform.localPosition = actualPosition;
+		transform.tag = "platform";
+		triggerCount = 0;
+		isRegisterToResetForReplay = false;
+		isRegisterToResetForRecord = false;
+		prevDir = direction;
+		replayflag = 1;
 	}
 
 	private void OnRestartFromCheckPoint()
 	{
-		this.ReSetPlatForm();
+		ReSetPlatForm();
 	}
 
 	private void OnPlayerReplayStarted()
 	{
-		this.ReSetPlatForm();
+		ReSetPlatForm();
 	}
 
 	/// <summary>
@@ -197,8 +196,8 @@ public class MovingPlatform : MonoBehaviour
 	/// </summary>
 	private void OnDestroy()
 	{
-		GamePlayUIManager.instance.OnRestartFromCheckPoint -= new GamePlayUIManager.RestartFromCheckPointEH(this.OnRestartFromCheckPoint);
-		RecordingManager.instance.OnPlayerReplayStarted -= new RecordingManager.PlayerReplayStartEH(this.OnPlayerReplayStarted);
+		GamePlayUIManager.instance.OnRestartFromCheckPoint -= OnRestartFromCheckPoint;
+		RecordingManager.instance.OnPlayerReplayStarted -= OnPlayerReplayStarted;
 	}
 
 	[HideInInspector]

@@ -7,7 +7,7 @@ public class SoundManger : MonoBehaviour
 {
 	private void Awake()
 	{
-		SoundManger.instance = this;
+		instance = this;
 	}
 
 	private void Update()
@@ -19,7 +19,7 @@ public class SoundManger : MonoBehaviour
 		// Every play and stop here is skipped when sound is off, except PauseEngineSound.
 		if (SoundSetting.isSoundOn)
 		{
-			this.engineSound.Play();
+			engineSound.Play();
 		}
 	}
 
@@ -27,10 +27,10 @@ public class SoundManger : MonoBehaviour
 	{
 		if (SoundSetting.isSoundOn)
 		{
-			this.crackSound.Play();
-			this.crowdSound.Play();
-			this.hitSound.Play();
-			this.engineSound.Stop();
+			crackSound.Play();
+			crowdSound.Play();
+			hitSound.Play();
+			engineSound.Stop();
 		}
 	}
 
@@ -38,7 +38,7 @@ public class SoundManger : MonoBehaviour
 	{
 		if (SoundSetting.isSoundOn)
 		{
-			this.coinSound.Play();
+			coinSound.Play();
 		}
 	}
 
@@ -46,9 +46,9 @@ public class SoundManger : MonoBehaviour
 	{
 		if (SoundSetting.isSoundOn)
 		{
-			this.starsSound.Play();
+			starsSound.Play();
 			// Collecting a star also cuts the engine.
-			this.engineSound.Stop();
+			engineSound.Stop();
 		}
 	}
 
@@ -56,7 +56,7 @@ public class SoundManger : MonoBehaviour
 	{
 		if (SoundSetting.isSoundOn)
 		{
-			this.engineSound.Stop();
+			engineSound.Stop();
 		}
 	}
 
@@ -64,7 +64,7 @@ public class SoundManger : MonoBehaviour
 	{
 		if (SoundSetting.isSoundOn)
 		{
-			this.checkPointSound.Play();
+			checkPointSound.Play();
 		}
 	}
 
@@ -72,14 +72,14 @@ public class SoundManger : MonoBehaviour
 	{
 		if (SoundSetting.isSoundOn)
 		{
-			this.tireLandSound.Play();
+			tireLandSound.Play();
 		}
 	}
 
 	public void PauseEngineSound()
 	{
 		// Not gated by the sound setting, so the engine pauses even when sound is off.
-		this.engineSound.Pause();
+		engineSound.Pause();
 	}
 
 	public static SoundManger instance;

@@ -1,4 +1,4 @@
-// Issue 5's rules for the player's bike, through the race scene: brake, crash, checkpoint
+// The rules of the player's bike, through the race scene: brake, crash, checkpoint
 // restart, flips, tilt.
 using System.Linq;
 using UnityEngine;
@@ -120,7 +120,7 @@ public class BikeTests
 		GameRun.NoErrors();
 	}
 
-	// Job 10: the wobbling help text, then while riding: the camera and the recorder's follower on
+	// Camera and rider: the wobbling help text, then while riding: the camera and the recorder's follower on
 	// the body, the name label over it, the rider's animation and IK pins, turning tyres, and the
 	// camera's colour-correction effect on.
 	[Fact]

@@ -1,4 +1,4 @@
-// Job 5 (rivals and the player's replay) and issue 4's rules for the ghost record/replay layer,
+// The rivals, the player's replay and the rules of the ghost record/replay layer,
 // inside the level 1 race scene.
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Jobs 1 (menu), 2 (level select), 3 (bike shop) and 7 (ads and cross-promotion), played through the
+// The menu, level select, bike shop, ads and cross-promotion, played through the
 // host's scenes as a player does.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 3's rules: what a purchase does paid and unpaid, and when an interstitial or the pause
+// What a purchase does paid and unpaid, and when an interstitial or the pause
 // button pauses a race.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 4 (race), 6 (pause, restart, menus, next level), 8 (analytics) and 9 (level pieces),
+// The race, pause, restart, menus, next level, analytics and level pieces,
 // through the race scenes the host builds.
 using System.Linq;
 using UnityEngine;

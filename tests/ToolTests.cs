@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 11: the developer tools as the scenes carry them.
+// The developer tools as the scenes carry them.
 public class ToolTests
 {
 	[Fact]
