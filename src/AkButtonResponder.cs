@@ -11,7 +11,7 @@ public class AkButtonResponder :AkButtonListener {
 
 	public override void OnButtonDown ()
 		  {
-		float speed=0.08f;
+		float duration=0.08f;
 		// Button 0 only animates when ScrollLevel.isSetScrollable is set; other numbers always
 		// animate.
 		if(ScrollLevel.isSetScrollable||buttonNumber!=0)
@@ -22,7 +22,7 @@ public class AkButtonResponder :AkButtonListener {
 					iTween.Stop(gameObject);
 					iTween.ScaleTo (gameObject, iTween.Hash (
 					"scale", ActualScale * 0.9f,
-					"time", speed,
+					"time", duration,
 					"easetype", iTween.EaseType.linear));
 
 				} else if (zoomType == ZoomType.zoomIn) {
@@ -30,7 +30,7 @@ public class AkButtonResponder :AkButtonListener {
 					iTween.Stop(gameObject);
 					iTween.ScaleTo (gameObject, iTween.Hash (
 					"scale", ActualScale * 1.2f,
-					"time", speed,
+					"time", duration,
 					"easetype", iTween.EaseType.linear));
 				}
 		}
@@ -40,13 +40,13 @@ public class AkButtonResponder :AkButtonListener {
 
 	public override void OnButtonUp ()
 			{
-		float speed=0.08f;
+		float duration=0.08f;
 				if (zoomType == ZoomType.zoomOut || zoomType == ZoomType.zoomIn) {
 
 					iTween.Stop(gameObject);
 					iTween.ScaleTo (gameObject, iTween.Hash (
 					"scale", ActualScale,
-					"time", speed,
+					"time", duration,
 					"easetype", iTween.EaseType.linear));
 				}
 			}

@@ -80,7 +80,7 @@ public class AppPromoTransform : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         {
 
-            appPromoCanvas = (AppPromoCanvas)Instantiate(appPromoCanvasGameObject);
+            appPromoCanvas = Instantiate(appPromoCanvasGameObject);
             appPromoCanvas.gameObject.SetActive(true);
 
             framePosition = GetComponent<RectTransform>().transform;

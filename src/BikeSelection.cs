@@ -22,7 +22,7 @@ public class BikeSelection : MonoBehaviour
 	public Transform buyBikeWithCoins;
 
 	public GameObject watchVideoButton;
-    public UnityEngine.UI.RawImage loading;
+    public RawImage loading;
     int count;
     bool isButtonPressed = false;
     public Transform[] bikeModels;
@@ -40,8 +40,7 @@ public class BikeSelection : MonoBehaviour
     public static bool accelButtons = true;
 
     /// <summary>
-    /// Set to 3 in Start but never read here; the coin-price limit is the literal 3 in the checks
-    /// below.
+    /// The highest bike index bought with coins, set to 3 in Start.
     /// </summary>
     public static int BIKE_UNLOCK_WITHCOINS;
 
@@ -51,7 +50,7 @@ public class BikeSelection : MonoBehaviour
     /// "BikeStatus_1", index 2 under "BikeStatus_3".
     /// </summary>
     public static string BIKE_STATUS;
-    int bikeStatus;
+    int bikeKeyNum;
 
     void Awake()
     {
@@ -70,8 +69,7 @@ public class BikeSelection : MonoBehaviour
     
     void Start()
     {
-        // Sets the upper bound of coin-bought bikes; the actual range checks below still use the
-        // literal 3.
+        // Sets the upper bound of coin-bought bikes for the range checks below.
         BIKE_UNLOCK_WITHCOINS = 3;
 
         notEnoughCoinsAlert.gameObject.SetActive(false);
@@ -95,7 +93,7 @@ public class BikeSelection : MonoBehaviour
             {
                 PlayerPrefs.SetInt(BIKE_STATUS + i.ToString(), 0);
             }
-            PlayerPrefs.SetInt ("BikeStatus_"  + 1.ToString(), 1);
+            PlayerPrefs.SetInt (BIKE_STATUS + 1.ToString(), 1);
             PlayerPrefs.SetInt("flagNew", 1);
         }
         // count is the instance cursor used by the arrows; it starts from the static choice so
@@ -116,7 +114,7 @@ public class BikeSelection : MonoBehaviour
 				{
 					// Indexes 1 to 3 are bought with coins, higher indexes through in-app
 					// purchase. Index 0 cannot reach here once the first-launch setup has run.
-					if (selectedItem <= 3)
+					if (selectedItem <= BIKE_UNLOCK_WITHCOINS)
 					{
 						selectBike.gameObject.SetActive(false);
 						buyBikeWithCoins.gameObject.SetActive(true);
@@ -136,15 +134,15 @@ public class BikeSelection : MonoBehaviour
        
 		txt_totalCoins.text = PlayerPrefs.GetInt("totalCoins").ToString();
         // One-based key number, used only for the log line below.
-        bikeStatus = selectedItem + 1;
-        print ("bs" + bikeStatus.ToString() + "..." + PlayerPrefs.GetInt(BIKE_STATUS + bikeStatus.ToString()));
+        bikeKeyNum = selectedItem + 1;
+        print ("bs" + bikeKeyNum.ToString() + "..." + PlayerPrefs.GetInt(BIKE_STATUS + bikeKeyNum.ToString()));
     }
     
     void Update()
     {
         // Relabels the coin button every frame with the price; the range check keeps
         // bikePrize[selectedItem-1] inside its three entries.
-        if(selectedItem>0&&selectedItem<=3)
+        if(selectedItem>0&&selectedItem<=BIKE_UNLOCK_WITHCOINS)
         {
             buyBikeWithCoins.GetChild(0).GetComponent<Text>().text = "Buy " + bikePrize[selectedItem-1].ToString();
 
@@ -207,7 +205,7 @@ public class BikeSelection : MonoBehaviour
         }
         else
         {
-            if (count <= 3)
+            if (count <= BIKE_UNLOCK_WITHCOINS)
             {
                 // Each case pays only after checking the balance, so totalCoins never goes
                 // negative. The bike key is written before the coins are taken.
@@ -337,7 +335,7 @@ public class BikeSelection : MonoBehaviour
                     buyBikeWithCoins.gameObject.SetActive(false);
                 }
                 else {
-                	if (selectedItem <= 3)
+                	if (selectedItem <= BIKE_UNLOCK_WITHCOINS)
 	                {
 	                    selectBike.gameObject.SetActive(false);
 
@@ -387,7 +385,7 @@ public class BikeSelection : MonoBehaviour
                 }
                 else {
 
-                    if (selectedItem <= 3)
+                    if (selectedItem <= BIKE_UNLOCK_WITHCOINS)
                     {
                         selectBike.gameObject.SetActive(false);
 

@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
 	public void GenrateNewBike()
 	{
 		// The chosen prefab takes the old bike's position but an identity rotation.
-		cloneBike = Instantiate(Bike[BikeSelection.selectedItem], oldBike.transform.position, Quaternion.identity) as GameObject;
+		cloneBike = Instantiate(Bike[BikeSelection.selectedItem], oldBike.transform.position, Quaternion.identity);
 		Destroy(oldBike);
 		BikeController.isControllable = true;
 		// The same selectedItem index chooses the prefab and the material, so Bike and

@@ -112,7 +112,7 @@ public class GameOver : MonoBehaviour
 
     void SetRank()
     {
-        int rank = 0;
+        int opponentNum = 0;
         print("P_rank " + GamePlayUIManager.instance.playerRank);
         // The player's row is playerRank - 1. The last contestant texture is the player's own
         // icon.
@@ -144,10 +144,10 @@ public class GameOver : MonoBehaviour
             {
                 // Opponents are read from column 2 down to 0 of this level's order. Order entries
                 // are 1-based, hence the - 1 on every lookup.
-                rank = RecordingManager.instance.OpponentsOrder[GamePlayUIManager.selectedLevel - 1, 2 - i];
+                opponentNum = RecordingManager.instance.OpponentsOrder[GamePlayUIManager.selectedLevel - 1, 2 - i];
                 rankText[i + 1].text = (i + 2).ToString();
-                txt_names[i + 1].text = ReplayComponents.instance.oppNames[rank - 1];
-                opponentIcons[i + 1].GetComponent<RawImage>().texture = contestentTextures[rank - 1];
+                txt_names[i + 1].text = ReplayComponents.instance.oppNames[opponentNum - 1];
+                opponentIcons[i + 1].GetComponent<RawImage>().texture = contestentTextures[opponentNum - 1];
 
 
                 m = (int)RecordingManager.instance.dec_OpponentFinishedTime[i] / 60;
@@ -168,13 +168,13 @@ public class GameOver : MonoBehaviour
             }
             else if (GamePlayUIManager.instance.playerRank == 2)
             {
-                rank = RecordingManager.instance.OpponentsOrder[GamePlayUIManager.selectedLevel - 1, 2 - i];
+                opponentNum = RecordingManager.instance.OpponentsOrder[GamePlayUIManager.selectedLevel - 1, 2 - i];
                 rankText[i + 1].text = (i + 2).ToString();
                 // With the player second, the first opponent takes row 0 and the other two take
                 // rows 2 and 3.
                 if (i <= 0)
                 {
-                    opponentIcons[i].GetComponent<RawImage>().texture = contestentTextures[rank - 1];
+                    opponentIcons[i].GetComponent<RawImage>().texture = contestentTextures[opponentNum - 1];
 
                     m = (int)RecordingManager.instance.dec_OpponentFinishedTime[i] / 60;
                     s = RecordingManager.instance.dec_OpponentFinishedTime[i] % 60;
@@ -190,12 +190,12 @@ public class GameOver : MonoBehaviour
                     {
                         txt_finishedTimes[i].text = "0" + m.ToString() + " : 0" + string.Format("{0:F3}", s);
                     }
-                    txt_names[i].text = ReplayComponents.instance.oppNames[rank - 1];
+                    txt_names[i].text = ReplayComponents.instance.oppNames[opponentNum - 1];
                 }
                 else
                 {
-                    txt_names[i + 1].text = ReplayComponents.instance.oppNames[rank - 1];
-                    opponentIcons[i + 1].GetComponent<RawImage>().texture = contestentTextures[rank - 1];
+                    txt_names[i + 1].text = ReplayComponents.instance.oppNames[opponentNum - 1];
+                    opponentIcons[i + 1].GetComponent<RawImage>().texture = contestentTextures[opponentNum - 1];
 
                     m = (int)RecordingManager.instance.dec_OpponentFinishedTime[i] / 60;
                     s = RecordingManager.instance.dec_OpponentFinishedTime[i] % 60;
@@ -215,14 +215,14 @@ public class GameOver : MonoBehaviour
             }
             else if (GamePlayUIManager.instance.playerRank == 3)
             {
-                rank = RecordingManager.instance.OpponentsOrder[GamePlayUIManager.selectedLevel - 1, 2 - i];
+                opponentNum = RecordingManager.instance.OpponentsOrder[GamePlayUIManager.selectedLevel - 1, 2 - i];
                 rankText[i + 1].text = (i + 2).ToString();
-                print("IndexValue " + rank);
+                print("IndexValue " + opponentNum);
                 // With the player third, the first two opponents take rows 0 and 1 and the last
                 // takes row 3.
                 if (i <= 1)
                 {
-                    opponentIcons[i].GetComponent<RawImage>().texture = contestentTextures[rank - 1];
+                    opponentIcons[i].GetComponent<RawImage>().texture = contestentTextures[opponentNum - 1];
 
                     m = (int)RecordingManager.instance.dec_OpponentFinishedTime[i] / 60;
                     s = RecordingManager.instance.dec_OpponentFinishedTime[i] % 60;
@@ -238,13 +238,13 @@ public class GameOver : MonoBehaviour
                     {
                         txt_finishedTimes[i].text = "0" + m.ToString() + " : 0" + string.Format("{0:F3}", s);
                     }
-                    txt_names[i].text = ReplayComponents.instance.oppNames[rank - 1];
+                    txt_names[i].text = ReplayComponents.instance.oppNames[opponentNum - 1];
 
 
                 }
                 else
                 {
-                    opponentIcons[i + 1].GetComponent<RawImage>().texture = contestentTextures[rank - 1];
+                    opponentIcons[i + 1].GetComponent<RawImage>().texture = contestentTextures[opponentNum - 1];
 
                     m = (int)RecordingManager.instance.dec_OpponentFinishedTime[i] / 60;
                     s = RecordingManager.instance.dec_OpponentFinishedTime[i] % 60;
@@ -260,7 +260,7 @@ public class GameOver : MonoBehaviour
                     {
                         txt_finishedTimes[i + 1].text = "0" + m.ToString() + " : 0" + string.Format("{0:F3}", s);
                     }
-                    txt_names[i + 1].text = ReplayComponents.instance.oppNames[rank - 1];
+                    txt_names[i + 1].text = ReplayComponents.instance.oppNames[opponentNum - 1];
 
 
                 }
@@ -269,10 +269,10 @@ public class GameOver : MonoBehaviour
             {
                 // For any rank other than 1 to 3, the opponents fill rows 0 to 2 and no rank text
                 // is written.
-                rank = RecordingManager.instance.OpponentsOrder[GamePlayUIManager.selectedLevel - 1, 2 - i];
-                txt_names[i].text = ReplayComponents.instance.oppNames[rank - 1];
-                opponentIcons[i].GetComponent<RawImage>().texture = contestentTextures[rank - 1];
-                opponentIcons[i].GetComponent<RawImage>().texture = contestentTextures[rank - 1];
+                opponentNum = RecordingManager.instance.OpponentsOrder[GamePlayUIManager.selectedLevel - 1, 2 - i];
+                txt_names[i].text = ReplayComponents.instance.oppNames[opponentNum - 1];
+                opponentIcons[i].GetComponent<RawImage>().texture = contestentTextures[opponentNum - 1];
+                opponentIcons[i].GetComponent<RawImage>().texture = contestentTextures[opponentNum - 1];
 
                 m = (int)RecordingManager.instance.dec_OpponentFinishedTime[i] / 60;
                 s = RecordingManager.instance.dec_OpponentFinishedTime[i] % 60;
@@ -321,7 +321,7 @@ public class GameOver : MonoBehaviour
     {
         // Waiting one frame lets the other setup from the same call run first.
         yield return null;
-        int level_2_stars_1;
+        int savedStars;
 
         if (!RecordingManager.instance.isOpponentRecording)
         {
@@ -376,27 +376,27 @@ public class GameOver : MonoBehaviour
         print("gSelected " + LevelOrder.levelOrders[ScrollLevel.index]);
         // The star count is read from the saved entry for the level at ScrollLevel.index. The
         // flags passed in can only be raised by it, never cleared.
-        level_2_stars_1 = PlayerPrefs.GetInt("level" + LevelOrder.levelOrders[ScrollLevel.index]);
+        savedStars = PlayerPrefs.GetInt("level" + LevelOrder.levelOrders[ScrollLevel.index]);
 
-        print("Show Stars" + level_2_stars_1);
-        if (level_2_stars_1 >= 1)
+        print("Show Stars" + savedStars);
+        if (savedStars >= 1)
         {
 
             star_1 = true;
 
         }
-        if (level_2_stars_1 >= 2)
+        if (savedStars >= 2)
         {
             star_2 = true;
         }
-        if (level_2_stars_1 >= 3)
+        if (savedStars >= 3)
         {
             star_3 = true;
         }
         ScrollLevel.isStars = true;
         if (ScrollLevel.isStars)
         {
-            level_2_stars_1 = level_2_stars_1 > 0 ? level_2_stars_1 >= 3 ? 3 : level_2_stars_1 : 0;
+            savedStars = savedStars > 0 ? savedStars >= 3 ? 3 : savedStars : 0;
             float dur = 0.25f;
             if (star_1)
             {
@@ -469,33 +469,33 @@ public class GameOver : MonoBehaviour
         // The reward is added to the saved total before counting starts. Calling this twice adds
         // it twice.
         PlayerPrefs.SetInt("totalCoins", PlayerPrefs.GetInt("totalCoins") + rewardCoins);
-        int score = PlayerPrefs.GetInt("totalCoins");
+        int coinTotal = PlayerPrefs.GetInt("totalCoins");
         // The count-up steps by about a fiftieth of the total, but never less than 1. For example,
         // 1234 coins gives a step of 24 and about 52 ticks.
-        int val = Mathf.Max(1, score / 50);
-        int coun = 0;
-        if (score > 0)
-            for (int i = 0; i <= score; i += val)
+        int step = Mathf.Max(1, coinTotal / 50);
+        int stepCount = 0;
+        if (coinTotal > 0)
+            for (int i = 0; i <= coinTotal; i += step)
             {
                 totalCoins.text = "" + i;
 
-                coun++;
+                stepCount++;
                 yield return new WaitForSeconds(0.00001f);
                 // A tick sound plays on every third step only, so the sounds don't pile up.
-                if (coun % 3 == 0)
+                if (stepCount % 3 == 0)
                     if (PlaySound.instance != null)
                         PlaySound.instance.playScoreSound();
             }
         // The step rarely lands exactly on the total, so the exact figure is written once the loop
         // ends. The same line also shows 0 when the total is not positive.
-        totalCoins.text = "" + score;
+        totalCoins.text = "" + coinTotal;
     }
 
-    IEnumerator ShowRecord(int val, float delay)
+    IEnumerator ShowRecord(int recordType, float delay)
     {
         yield return new WaitForSeconds(delay);
         float dur = 0.5f;
-        if (val == 1)
+        if (recordType == 1)
         {
             newRecordScore.transform.GetChild(0).gameObject.GetComponent<Text>().text = "New Score Record\n" + PlayerPrefs.GetInt("BestStuntScore_" + GamePlayUIManager.selectedLevel);
             newRecordScore.gameObject.SetActive(true);
@@ -509,7 +509,7 @@ public class GameOver : MonoBehaviour
             if (PlaySound.instance != null)
                 PlaySound.instance.playNewRecordSound();
         }
-        else if (val == 2)
+        else if (recordType == 2)
         {
             newRecordCoins.transform.GetChild(0).gameObject.GetComponent<Text>().text = "Reward Coins\n" + rewardCoins;
             newRecordCoins.GetComponent<RectTransform>().localScale = new Vector3(0, 0, 0);
@@ -521,7 +521,7 @@ public class GameOver : MonoBehaviour
             if (PlaySound.instance != null)
                 PlaySound.instance.playNewRecordSound();
         }
-        if (val == 3)
+        if (recordType == 3)
         {
             // The record text reads the saved best time, so it must run after that time has been
             // stored.

@@ -186,8 +186,7 @@ public class GamePlayUIManager: MonoBehaviour{
 			{
 				if(ScrollLevel.isComingFromAreaScene)
 				{
-					int tempButton = PlayerPrefs.GetInt("Buttons");
-					helpScreen.texture = (tempButton == 1)?helpScreenTextures[1]:helpScreenTextures[0];
+					helpScreen.texture = (PlayerPrefs.GetInt("Buttons") == 1)?helpScreenTextures[1]:helpScreenTextures[0];
 					helpScreen.gameObject.SetActive(true);
 					SetActiveGamePlayInterface(false);
 					isGameStart = false;
@@ -202,8 +201,7 @@ public class GamePlayUIManager: MonoBehaviour{
 			}
 			else
 			{
-				int tempButton = PlayerPrefs.GetInt("Buttons");
-				helpScreen.texture = (tempButton == 1)?helpScreenTextures[1]:helpScreenTextures[0];
+				helpScreen.texture = (PlayerPrefs.GetInt("Buttons") == 1)?helpScreenTextures[1]:helpScreenTextures[0];
 				SetActiveGamePlayInterface(false);
 				helpScreen.gameObject.SetActive(true);
 				isGameStart = false;
@@ -262,8 +260,7 @@ public class GamePlayUIManager: MonoBehaviour{
 		DisableResponseAlerts();
 		onReplayLevelNameText.text = "Level " + LevelOrder.levelOrders[ScrollLevel.index].ToString();
 		// Hides layer 13 from the main camera and leaves every other layer visible.
-		int cullingMask = ~(1 << 13);
-		Camera.main.cullingMask = cullingMask;
+		Camera.main.cullingMask = ~(1 << 13);
 		// Expects the win particles as the first child of the main camera.
 		winParticles = Camera.main.transform.GetChild(0);
 	}
@@ -459,9 +456,9 @@ public class GamePlayUIManager: MonoBehaviour{
 						// A stored ChallengeWith of 3 or more switches to prevOpponentNum - 1. The
 						// result is a column in the row of OpponentsOrder for this level, whose
 						// row index is level - 1.
-						int temp = PlayerPrefs.GetInt("Level_"+LevelOrder.levelOrders[ScrollLevel.index].ToString()+"ChallengeWith") >=3 ?
+						int challengeColumn = PlayerPrefs.GetInt("Level_"+LevelOrder.levelOrders[ScrollLevel.index].ToString()+"ChallengeWith") >=3 ?
 							RecordingManager.prevOpponentNum - 1 :PlayerPrefs.GetInt("Level_"+LevelOrder.levelOrders[ScrollLevel.index].ToString()+"ChallengeWith");
-						opponentSerialNum = RecordingManager.instance.OpponentsOrder[LevelOrder.levelOrders[ScrollLevel.index]-1,temp];
+						opponentSerialNum = RecordingManager.instance.OpponentsOrder[LevelOrder.levelOrders[ScrollLevel.index]-1,challengeColumn];
 					}
 					else
 					{
@@ -752,7 +749,7 @@ public class GamePlayUIManager: MonoBehaviour{
 		}
 		ReplaychallengeWith.texture = ReplayComponents.instance.oppImageTextures[tempSerialNum];
 		
-		ReplaychallengeWith.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = ReplayComponents.instance.oppNames[tempSerialNum];
+		ReplaychallengeWith.transform.GetChild(0).GetComponent<Text>().text = ReplayComponents.instance.oppNames[tempSerialNum];
 	}
 	
 	void On_PlayerReplay_Finished()
@@ -767,7 +764,7 @@ public class GamePlayUIManager: MonoBehaviour{
 		}
 		ReplaychallengeWith.texture = ReplayComponents.instance.oppImageTextures[tempSerialNum];
 		
-		ReplaychallengeWith.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = ReplayComponents.instance.oppNames[tempSerialNum];
+		ReplaychallengeWith.transform.GetChild(0).GetComponent<Text>().text = ReplayComponents.instance.oppNames[tempSerialNum];
 	}
 	
 	public void GameRestarted()

@@ -82,15 +82,15 @@ public class GhostTool : MonoBehaviour
             {
                 // Slot 0 holds the root and the bones follow it. For example, 20 bones give an
                 // array of 21 entries.
-                Ghostable[] newT = new Ghostable[_target.boneCount + 1];
-                newT[0] = _target;
+                Ghostable[] targetAndBones = new Ghostable[_target.boneCount + 1];
+                targetAndBones[0] = _target;
                 for (int i = 0; i < _target.bones.Length; i++)
                 {
 
-                    newT[i + 1] = _target.bones[i];
+                    targetAndBones[i + 1] = _target.bones[i];
                 }
 
-                GhostRecordHandler.trackedObjects.Add(new GhostRecordContainer(_name, 100, Time.fixedTime, newT));
+                GhostRecordHandler.trackedObjects.Add(new GhostRecordContainer(_name, 100, Time.fixedTime, targetAndBones));
             }
             else
             {
@@ -113,13 +113,13 @@ public class GhostTool : MonoBehaviour
             {
                 if (target.isSkinned)
                 {
-                    Ghostable[] newT = new Ghostable[target.boneCount + 1];
-                    newT[0] = target;
+                    Ghostable[] targetAndBones = new Ghostable[target.boneCount + 1];
+                    targetAndBones[0] = target;
                     for (int i = 0; i < target.bones.Length; i++)
                     {
-                        newT[i + 1] = target.bones[i];
+                        targetAndBones[i + 1] = target.bones[i];
                     }
-                    tempTargets.AddRange(newT);
+                    tempTargets.AddRange(targetAndBones);
                 }
                 else
                 {

@@ -74,7 +74,7 @@ public class LoadingBar : MonoBehaviour {
             }
             yield return new WaitForSeconds(200 / 1000f);
             i++;
-            if (i >= 4)
+            if (i >= dotArray.Length)
                 i = 0;
         }        
     }

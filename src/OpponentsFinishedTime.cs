@@ -40,7 +40,7 @@ public class OpponentsFinishedTime : MonoBehaviour {
             str = "";
             for (int o = 1; o <= noOfOpponent; o ++)
             {
-                index = ((levelNo - 1) * 3) + (o - 1);
+                index = ((levelNo - 1) * noOfOpponent) + (o - 1);
                 oppName = "Level_" + levelNo + "_" + o;
                 GhostTool.instance.loadReplay(oppName);                
                 GhostReplayContainer t = GhostReplayHandler.recordedObjects.Where(p => p.name == oppName).FirstOrDefault();
@@ -57,23 +57,23 @@ public class OpponentsFinishedTime : MonoBehaviour {
             Debug.Log("Level " + levelNo + " :- " + str);
             Debug.Log("*********Level " + levelNo + " Order **************");
 
-            for (int i = 1; i <= 3; i ++)
+            for (int i = 1; i <= noOfOpponent; i ++)
             {
                 index = ((levelNo - 1) * noOfOpponent) + (i - 1);
                 levelWiseOFT[i-1] = opponentsFinishedTime[index];
             }              
             // Pairs each time with its opponent index (0-2) and sorts ascending; ties keep their
             // original order.
-            var str1 = levelWiseOFT.Select((values, indx) => new KeyValuePair<float, int>(values, indx))
-                                    .OrderBy(values => values.Key).ToList();
-            var sortedvalues = str1.Select(values => values.Key).ToArray();
+            var sortedPairs = levelWiseOFT.Select((time, indx) => new KeyValuePair<float, int>(time, indx))
+                                    .OrderBy(pair => pair.Key).ToList();
+            var sortedvalues = sortedPairs.Select(pair => pair.Key).ToArray();
 
             // Reversed, so the slowest comes first: times {30, 20, 25} become order {1, 3, 2},
             // stored 1-based.
-            var sorted_keys = str1.Select(values => values.Value).Reverse().ToArray();
+            var slowestFirst = sortedPairs.Select(pair => pair.Value).Reverse().ToArray();
             str = "";
             int n = ((levelNo - 1) * noOfOpponent);
-            foreach (var k in sorted_keys)
+            foreach (var k in slowestFirst)
             {
                 str += "\t" + (k + 1);
                 opponentsOrder[n] = k + 1;

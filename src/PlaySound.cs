@@ -73,8 +73,7 @@ public class PlaySound : MonoBehaviour {
         backgroungMusic.rolloffMode = AudioRolloffMode.Linear;
 
         // A stored value of 0, also the default when the key is absent, enables the music source.
-        int isSound = PlayerPrefs.GetInt("IsSoundOn");
-        backgroungMusic.enabled = isSound == 0 ? true : false;
+        backgroungMusic.enabled = PlayerPrefs.GetInt("IsSoundOn") == 0 ? true : false;
 
     }
 

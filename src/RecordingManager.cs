@@ -292,17 +292,17 @@ public class RecordingManager : MonoBehaviour {
     public void StopRecording(string _name){
         GhostTool.instance.stopRecording(_name);
     }
-    public void SaveRecording(string _name_1, bool status, string _name_2){
-        StartCoroutine(SaveRecordingAfterDelay(_name_1, status, _name_2));
+    public void SaveRecording(string _cacheName, bool blocking, string _saveName){
+        StartCoroutine(SaveRecordingAfterDelay(_cacheName, blocking, _saveName));
     }
     public void LoadReplaying(string _name){
         StartCoroutine(StreamFileReader.instance.ReadInfo(_name));
     }
     
-    IEnumerator SaveRecordingAfterDelay(string _name_1, bool status, string _name_2){
+    IEnumerator SaveRecordingAfterDelay(string _cacheName, bool blocking, string _saveName){
         // The short wait before saving from the cache follows stopRecording in On_Level_Completed.
         yield return new WaitForSeconds(0.2f);
-        GhostTool.instance.saveRecordingFromCache(_name_1, status, _name_2); 
+        GhostTool.instance.saveRecordingFromCache(_cacheName, blocking, _saveName); 
     }
 
     public void StartReplaying(string _id){
@@ -633,8 +633,7 @@ public class RecordingManager : MonoBehaviour {
 	}
 	public void PauseAllReplaying()
 	{
-		// Uses a literal 3 rather than MAX_RECORDS.
-		for(int i = 0; i < 3; i ++)
+		for(int i = 0; i < MAX_RECORDS; i ++)
 		{
 			PauseReplaying(_opponents_UniqId[i]);
 		}

@@ -123,7 +123,7 @@ public class ReplayComponents : MonoBehaviour
 		for (int i=0; i<TOTAL_OPPONENTS; i++) {
 			
 			//Setting ghost for best distance..			
-			_opponentIcon[i] = Instantiate (opponentIconPrefab,new Vector3 (0,0,0), (opponentIconPrefab).transform.localRotation) as Transform;
+			_opponentIcon[i] = Instantiate (opponentIconPrefab,new Vector3 (0,0,0), (opponentIconPrefab).transform.localRotation);
 			// Ghost i uses replayIconMaterial[i], which needs at least three materials.
 			_opponentIcon[i].GetComponent<FollowOpponentPosition> ().iconMaterial.GetComponent<Renderer>().material = replayIconMaterial[i];
 			// Spreads the three ghosts sideways: -1.5, 0 and 1.5.
@@ -139,12 +139,12 @@ public class ReplayComponents : MonoBehaviour
 
 		for (int i=0; i<TOTAL_OPPONENTS+1; i++) {
 			// Slot 0 is the player; smoke and blast effects exist for every rider.
-			particlesSmoke[i] = Instantiate(particleSystemPrefab,new Vector3(0,0,0),particleSystemPrefab.transform.localRotation) as ParticleSystem;
-			blastEffects[i] = Instantiate(blastEffect,new Vector3(0,0,0),blastEffect.localRotation) as Transform;
+			particlesSmoke[i] = Instantiate(particleSystemPrefab,new Vector3(0,0,0),particleSystemPrefab.transform.localRotation);
+			blastEffects[i] = Instantiate(blastEffect,new Vector3(0,0,0),blastEffect.localRotation);
 			blastEffects[i].gameObject.SetActive(false);
 			if(IsAnimCharacterPresent)
 			{
-			animationCharacters[i] = Instantiate(animationCharacter,animationCharacter.transform.localPosition,animationCharacter.transform.localRotation) as GameObject;
+			animationCharacters[i] = Instantiate(animationCharacter,animationCharacter.transform.localPosition,animationCharacter.transform.localRotation);
 				animationCharacters[i].GetComponent<FollowBodyInReplay>().animationCharacter.GetComponent<AnimationHandlingReplay>().characterNumber = i;
 				for(int j = 0;j < animationCharacters[i].GetComponent<FollowBodyInReplay>().characterMeshes.Length ; j++)
 					
@@ -173,7 +173,7 @@ public class ReplayComponents : MonoBehaviour
 				for (int i=0; i<TOTAL_OPPONENTS+1; i++) {
 						// A destroyed smoke effect is replaced so the slot is never left empty.
 						if (particlesSmoke [i] == null) {
-								particlesSmoke [i] = Instantiate (particleSystemPrefab, new Vector3 (0, 0, 0), particleSystemPrefab.transform.localRotation) as ParticleSystem;
+								particlesSmoke [i] = Instantiate (particleSystemPrefab, new Vector3 (0, 0, 0), particleSystemPrefab.transform.localRotation);
 						}
 			particlesSmoke[i].transform.parent = null;
 			blastEffects[i].parent = null;

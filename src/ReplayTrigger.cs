@@ -312,11 +312,11 @@ private void OnTriggerExit(Collider other)  {
 	   /// (duration * 60) and waits that many seconds. For example, duration 0.5 gives 30 steps of
 	   /// about 0.033 each. A duration of 0 would divide by zero.
 	   /// </summary>
-	   private IEnumerator HandleTransparent(float isOpaque)
+	   private IEnumerator HandleTransparent(float targetAlpha)
 	   {
 		float maxAlphaValue = 1f;
         
-            if (isOpaque == 1f)
+            if (targetAlpha == 1f)
                 {
                    while (alphaValue <= 1f)
                     {
@@ -332,7 +332,7 @@ private void OnTriggerExit(Collider other)  {
                 collisionFlag = 0;
             }
         
-   if  (isOpaque == 0f)
+   if  (targetAlpha == 0f)
             {            
 	            while (alphaValue > 0.2f)
             {
